@@ -1,0 +1,12 @@
+// Stand-in services' test hook: puts the remote services' state (sign-in, leaderboards, achievements,
+// billing, the open rate dialog) back to a fresh start.
+public static class StubServices
+{
+    public static void Reset()
+    {
+        GooglePlayConnection.TestReset();
+        GooglePlayManager.TestReset();
+        AndroidInAppPurchaseManager.TestReset();
+        AndroidRateUsPopUp.Last = null;
+    }
+}

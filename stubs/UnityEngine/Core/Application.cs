@@ -1,0 +1,43 @@
+// Stand-in for the game engine (UnityEngine): Application (levels, URLs, quit, platform facts).
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class Application
+    {
+        public static void LoadLevel(string name)
+        {
+            if (!Host.scenes.ContainsKey(name)) { Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings."); return; }
+            Host.pendingLevel = name;
+        }
+        public static void LoadLevel(int index) { LoadLevel(Host.SceneName(index)); }
+        public static AsyncOperation LoadLevelAdditiveAsync(string name)
+        {
+            if (!Host.scenes.ContainsKey(name)) { Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings."); return null; }
+            var op = new AsyncOperation();
+            Host.pendingLoads.Add(Tuple.Create(name, op, true));
+            return op;
+        }
+        public static string loadedLevelName { get { return Host.loadedLevelName; } }
+        public static int loadedLevel { get { return Host.SceneIndex(Host.loadedLevelName); } }
+
+        public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
+        public static void Quit() { Debug.Log("Application.Quit"); Host.QuitRequested = true; }
+
+        public static SystemLanguage systemLanguage { get { return Host.SystemLanguage; } }
+        public static string persistentDataPath
+        {
+            get
+            {
+                var p = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+                if (string.IsNullOrEmpty(p)) p = Path.Combine(Path.GetTempPath(), "game-data");
+                Directory.CreateDirectory(p);
+                return p;
+            }
+        }
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+        public static bool isEditor { get { return false; } }
+        public static string version { get { return "1.0"; } }
+    }
+}

@@ -1,0 +1,122 @@
+// Stand-in for the game engine (UnityEngine): GameObject.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+    public enum Space { World = 0, Self = 1 }
+
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal bool m_active = true, isTemplate, dontDestroy;
+        public string tag = "Untagged";
+        public int layer;
+        public Transform transform { get; private set; }
+        public GameObject gameObject { get { return this; } }
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name, params Type[] components)
+        {
+            m_name = name;
+            transform = new Transform();
+            Attach(transform);
+            Engine.objects.Add(this);
+            foreach (var t in components) AddComponent(t);
+        }
+
+        internal void Attach(Component c) { c.m_gameObject = this; components.Add(c); }
+
+        public bool activeSelf { get { return m_active; } }
+        internal bool ActiveChain { get { var p = transform.parent; return m_active && !destroyed && (p == null || p.gameObject.ActiveChain); } }
+        internal bool InScene { get { return !transform.root.gameObject.isTemplate; } }
+        public bool activeInHierarchy { get { return ActiveChain && InScene; } }
+
+        public void SetActive(bool value)
+        {
+            if (m_active == value) return;
+            m_active = value;
+            Engine.SyncTree(this);
+        }
+
+        public bool CompareTag(string t) { return tag == t; }
+
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+        public Component AddComponent(Type type)
+        {
+            var c = (Component)Activator.CreateInstance(type, true);
+            Attach(c);
+            Engine.Register(c);
+            Engine.Sync(this);
+            return c;
+        }
+
+        public Component GetComponent(Type type) { foreach (var c in components) if (type.IsInstanceOfType(c)) return c; return null; }
+        public T GetComponent<T>() { foreach (var c in components) if (c is T t) return t; return default(T); }
+        public Component GetComponent(string type) { foreach (var c in components) if (c.GetType().Name == type) return c; return null; }
+        public Component[] GetComponents(Type type) { return components.Where(type.IsInstanceOfType).ToArray(); }
+        public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
+
+        IEnumerable<GameObject> Tree(bool includeInactive)
+        {
+            if (!includeInactive && !ActiveChain) yield break;
+            yield return this;
+            foreach (var ch in transform.children.ToArray())
+                foreach (var g in ch.gameObject.Tree(includeInactive)) yield return g;
+        }
+        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+        public Component GetComponentInChildren(Type type) { return GetComponentsInChildren(type, false).FirstOrDefault(); }
+        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return Tree(includeInactive).SelectMany(g => g.components.OfType<T>()).ToArray(); }
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return Tree(includeInactive).SelectMany(g => g.components.Where(type.IsInstanceOfType)).ToArray(); }
+        public T GetComponentInParent<T>() { for (var t = transform; t != null; t = t.parent) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; } return default(T); }
+        public Component GetComponentInParent(Type type) { for (var t = transform; t != null; t = t.parent) { var c = t.gameObject.GetComponent(type); if (c != null) return c; } return null; }
+
+        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            if (!Engine.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver) NoReceiver(methodName);
+        }
+        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
+        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
+        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+        {
+            bool any = false;
+            foreach (var g in Tree(false).ToList()) any |= Engine.Send(g, methodName, parameter);
+            if (!any && options == SendMessageOptions.RequireReceiver) NoReceiver(methodName);
+        }
+        public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
+        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
+        {
+            bool any = false;
+            for (var t = transform; t != null; t = t.parent) any |= Engine.Send(t.gameObject, methodName, value);
+            if (!any && options == SendMessageOptions.RequireReceiver) NoReceiver(methodName);
+        }
+        void NoReceiver(string m) { if (activeInHierarchy) Debug.LogError("SendMessage " + m + " has no receiver!"); }
+
+        public static GameObject Find(string name)
+        {
+            var parts = name.TrimStart('/').Split('/');
+            foreach (var g in Engine.objects)
+            {
+                if (g.destroyed || g.m_name != parts[parts.Length - 1] || !g.activeInHierarchy) continue;
+                var t = g.transform;
+                int i = parts.Length - 2;
+                for (; i >= 0; i--) { t = t.parent; if (t == null || t.gameObject.m_name != parts[i]) break; }
+                if (i < 0 && (!name.StartsWith("/") || t.parent == null)) return g;
+            }
+            return null;
+        }
+        public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
+        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+        public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.objects.Where(g => !g.destroyed && g.tag == tag && g.activeInHierarchy).ToArray(); }
+    }
+}
