@@ -1,0 +1,71 @@
+// Stand-in for the DarkTonic Master Audio middleware: prints what it is asked to play; muted mixer/playlists stay silent.
+using UnityEngine;
+
+namespace DarkTonic.MasterAudio
+{
+    public class MasterAudio : MonoBehaviour
+    {
+        static bool playlistsMuted, mixerMuted;
+
+        public static string PlaylistName { get; private set; }
+        public static bool PlaylistPlaying { get; private set; }
+
+        public static bool PlaylistsMuted
+        {
+            get { return playlistsMuted; }
+            set
+            {
+                if (playlistsMuted == value) return;
+                playlistsMuted = value;
+                Debug.Log("MasterAudio: playlists " + (value ? "muted" : "unmuted"));
+                if (!value && PlaylistPlaying) Debug.Log("MasterAudio: playlist " + PlaylistName);
+            }
+        }
+
+        public static bool MixerMuted
+        {
+            get { return mixerMuted; }
+            set
+            {
+                if (mixerMuted == value) return;
+                mixerMuted = value;
+                Debug.Log("MasterAudio: mixer " + (value ? "muted" : "unmuted"));
+            }
+        }
+
+        public static bool PlaySound(string sType, float volumePercentage = 1f)
+        {
+            if (mixerMuted) return false;
+            Debug.Log("MasterAudio: play sound " + sType);
+            return true;
+        }
+
+        public static bool PlaySoundAndForget(string sType, float volumePercentage = 1f) { return PlaySound(sType, volumePercentage); }
+
+        public static void StopAllOfSound(string sType) { Debug.Log("MasterAudio: stop sound " + sType); }
+
+        public static void StartPlaylist(string playlistName) { ChangePlaylistByName(playlistName); }
+
+        public static void ChangePlaylistByName(string playlistName, bool playFirstClip = true)
+        {
+            PlaylistName = playlistName;
+            PlaylistPlaying = playFirstClip;
+            if (playFirstClip && !playlistsMuted) Debug.Log("MasterAudio: playlist " + playlistName);
+        }
+
+        public static void StopPlaylist() { PlaylistPlaying = false; Debug.Log("MasterAudio: stop playlist"); }
+
+        public static void PausePlaylist() { PlaylistPlaying = false; Debug.Log("MasterAudio: pause playlist"); }
+
+        public static void UnpausePlaylist()
+        {
+            PlaylistPlaying = PlaylistName != null;
+            Debug.Log("MasterAudio: unpause playlist" + (playlistsMuted ? " (muted)" : ""));
+        }
+
+        public static void FadePlaylistToVolume(float targetVolume, float fadeTime)
+        {
+            Debug.Log("MasterAudio: fade playlist to " + targetVolume + " over " + fadeTime + "s");
+        }
+    }
+}
