@@ -1,0 +1,119 @@
+// Replacement for NGUI: EventDelegate, the callback lists of buttons, toggles, popups and tweens.
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+[System.Serializable]
+public class EventDelegate
+{
+    public delegate void Callback();
+
+    public MonoBehaviour target;
+    public string methodName;
+    public bool oneShot;
+
+    [SerializeField] Callback mCallback;
+
+    public EventDelegate(Callback call)
+    {
+        mCallback = call;
+        if (call != null && call.Target is MonoBehaviour mb) { target = mb; methodName = call.Method.Name; }
+    }
+
+    public EventDelegate(MonoBehaviour target, string methodName)
+    {
+        this.target = target;
+        this.methodName = methodName;
+    }
+
+    public bool isValid { get { return mCallback != null || (target != null && !string.IsNullOrEmpty(methodName)); } }
+
+    bool Matches(Callback call)
+    {
+        if (mCallback != null && mCallback.Equals(call)) return true;
+        return call != null && call.Target is MonoBehaviour mb && mb == target && call.Method.Name == methodName;
+    }
+
+    public bool Execute()
+    {
+        if (!string.IsNullOrEmpty(methodName) && (object)target != null)
+        {
+            if (target == null) return false;
+            if (mCallback == null || !ReferenceEquals(mCallback.Target, target))
+            {
+                MethodInfo m = null;
+                for (System.Type t = target.GetType(); t != null && m == null; t = t.BaseType)
+                    m = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
+                if (m == null) { Debug.Log("EventDelegate: no method " + methodName + " on " + target.GetType().Name); return false; }
+                mCallback = (Callback)System.Delegate.CreateDelegate(typeof(Callback), target, m);
+            }
+        }
+        if (mCallback == null) return false;
+        mCallback();
+        return true;
+    }
+
+    public static void Execute(List<EventDelegate> list)
+    {
+        if (list == null) return;
+        for (int i = 0; i < list.Count;)
+        {
+            EventDelegate del = list[i];
+            if (del != null)
+            {
+                del.Execute();
+                if (i >= list.Count) break;
+                if (list[i] != del) continue;
+                if (del.oneShot) { list.RemoveAt(i); continue; }
+            }
+            ++i;
+        }
+    }
+
+    public static bool IsValid(List<EventDelegate> list)
+    {
+        if (list != null) foreach (EventDelegate del in list) if (del != null && del.isValid) return true;
+        return false;
+    }
+
+    public static EventDelegate Add(List<EventDelegate> list, Callback callback) { return Add(list, callback, false); }
+
+    public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot)
+    {
+        foreach (EventDelegate d in list) if (d != null && d.Matches(callback)) return d;
+        EventDelegate del = new EventDelegate(callback);
+        del.oneShot = oneShot;
+        list.Add(del);
+        return del;
+    }
+
+    public static void Add(List<EventDelegate> list, EventDelegate ev) { Add(list, ev, ev.oneShot); }
+
+    public static void Add(List<EventDelegate> list, EventDelegate ev, bool oneShot)
+    {
+        foreach (EventDelegate d in list) if (d == ev || (d != null && d.target == ev.target && d.methodName == ev.methodName && d.mCallback == ev.mCallback)) return;
+        ev.oneShot = oneShot;
+        list.Add(ev);
+    }
+
+    public static EventDelegate Set(List<EventDelegate> list, Callback callback)
+    {
+        list.Clear();
+        EventDelegate del = new EventDelegate(callback);
+        list.Add(del);
+        return del;
+    }
+
+    public static void Set(List<EventDelegate> list, EventDelegate del)
+    {
+        list.Clear();
+        list.Add(del);
+    }
+
+    public static bool Remove(List<EventDelegate> list, Callback callback)
+    {
+        for (int i = 0; i < list.Count; ++i)
+            if (list[i] != null && list[i].Matches(callback)) { list.RemoveAt(i); return true; }
+        return false;
+    }
+}

@@ -1,0 +1,64 @@
+// Replacement for NGUI: NGUITools helpers, RealTime clock and the small math NGUI uses.
+using UnityEngine;
+
+public static class NGUITools
+{
+    public static GameObject AddChild(GameObject parent)
+    {
+        GameObject go = new GameObject();
+        if (parent != null) Attach(go, parent);
+        return go;
+    }
+
+    public static GameObject AddChild(GameObject parent, GameObject prefab)
+    {
+        GameObject go = (GameObject)Object.Instantiate(prefab);
+        if (parent != null) Attach(go, parent);
+        return go;
+    }
+
+    public static T AddChild<T>(GameObject parent) where T : Component
+    {
+        GameObject go = AddChild(parent);
+        go.name = typeof(T).Name;
+        return go.AddComponent<T>();
+    }
+
+    static void Attach(GameObject go, GameObject parent)
+    {
+        Transform t = go.transform;
+        t.parent = parent.transform;
+        t.localPosition = Vector3.zero;
+        t.localRotation = Quaternion.identity;
+        t.localScale = Vector3.one;
+    }
+
+    public static T FindInParents<T>(GameObject go) where T : Component
+    {
+        if (go == null) return null;
+        return FindInParents<T>(go.transform);
+    }
+
+    public static T FindInParents<T>(Transform trans) where T : Component
+    {
+        for (Transform t = trans; t != null; t = t.parent)
+        {
+            T comp = t.GetComponent<T>();
+            if (comp != null) return comp;
+        }
+        return null;
+    }
+
+    public static void SetActive(GameObject go, bool state) { if (go != null) go.SetActive(state); }
+}
+
+public static class RealTime
+{
+    public static float time { get { return Time.realtimeSinceStartup; } }
+    public static float deltaTime { get { return Time.unscaledDeltaTime; } }
+}
+
+public static class NGUIMath
+{
+    public static float Clamp01(float v) { return v < 0f ? 0f : (v > 1f ? 1f : v); }
+}
