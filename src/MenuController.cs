@@ -159,7 +159,7 @@ public class MenuController : Singleton< MenuController>
         // check google play game service connection
         public void CheckGooglePlayConnection()
         {
-                if (GooglePlayConnection.state == GPConnectionState.STATE_CONNECTED)
+                if (GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED)
                 {
                 }
         }

@@ -397,6 +397,17 @@ public class MyCharacterController : MonoBehaviour {
         SetGameOver(false);
     }
 
+    // A spike (the FixedObstacle item of a tile) or an enemy ends the run; the enemy stops.
+    private void OnTriggerEnter(Collider other) {
+        if (isGameOver) return;
+
+        EnemyCharacterController enemy = other.GetComponentInParent<EnemyCharacterController>();
+        if (enemy) enemy.CharacterTouch();
+
+        GroundTile tile = other.GetComponentInParent<GroundTile>();
+        if (enemy || (tile && tile.itemType == GroundItemType.FixedObstacle)) TouchObstacle();
+    }
+
     /// <summary>
     /// isFalling=true lets physics drop the hero into the sea first; false plays the hop tween and
     /// schedules death after 0.3 s.

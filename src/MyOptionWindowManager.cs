@@ -64,7 +64,7 @@ public class MyOptionWindowManager : MonoBehaviour
 
         public void GooglePlusClearDefaultAccount()
         {
-                Singleton<GooglePlusAPI>.Instance.clearDefaultAccount();
+                Singleton<GooglePlusAPI>.Instance.ClearDefaultAccount();
                 Singleton<MySoundManager>.Instance.SoundEffect(SEffectType.Click_1);
         }
 

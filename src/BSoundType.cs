@@ -1,0 +1,7 @@
+/// <summary>
+/// Each name is the name of a MasterAudio playlist.
+/// </summary>
+public enum BSoundType
+{
+    Background
+}

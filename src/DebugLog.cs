@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class DebugLog
+{
+    public static void PlugIn(string message)
+    {
+        Debug.Log(message);
+    }
+}

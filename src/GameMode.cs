@@ -1,0 +1,6 @@
+public enum GameMode
+{
+    SingleMode = 0,
+    MultiMode = 1,
+    RootMenu
+}

@@ -1,0 +1,8 @@
+public enum GroundItemType
+{
+    None,
+    Decoration,
+    FixedObstacle,
+    Enemy,
+    Bonus
+}

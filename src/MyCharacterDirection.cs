@@ -1,0 +1,7 @@
+public enum MyCharacterDirection
+{
+    Left,
+    Right,
+    Up,
+    Down
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Each name is the name of a PoolManager pool.
+/// </summary>
+public enum MyPoolList
+{
+    Default,
+    Effects
+}

@@ -1,0 +1,7 @@
+public enum PauseMenuAction
+{
+    Pause,
+    Resum,
+    GoToMenu,
+    Restart
+}

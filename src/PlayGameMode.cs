@@ -1,0 +1,12 @@
+public enum PlayGameMode
+{
+    Ready,
+    Play,
+    Pause,
+    Resume,
+    Reset,
+    GameOver,
+    ResultWindow,
+    GoToMenu,
+    OptionMode
+}
