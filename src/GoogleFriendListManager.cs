@@ -110,6 +110,8 @@ public class GoogleFriendListManager : WindowTweenManager {
             {
                 friendInfoItemPool.Despawn(oldList[i], poolTrans);
             }
+            lSpawnedFriendInfoItem.Clear();
+            lGPInfore.Clear();
           
             foreach (string pId in SA.Common.Pattern.Singleton<GooglePlayManager>.Instance.friendsList) {
 				
@@ -121,6 +123,8 @@ public class GoogleFriendListManager : WindowTweenManager {
                     Transform fiTrans = friendInfoItemPool.Spawn(friendInfoItemPref);
                     FriendInfoItem tempFI = fiTrans.GetComponent<FriendInfoItem>();
                     tempFI.SetItem(this, gpt, true);
+                    lSpawnedFriendInfoItem.Add(tempFI);
+                    lGPInfore.Add(new GPInfore { gpt = gpt, isChecked = true });
                     frinedListGrid.AddChild(fiTrans, false);
                     // The pooled item's scale is forced to one after it joins the grid, so every
                     // row has the same size whatever state it was spawned with.

@@ -22,6 +22,8 @@ public class OtherPlayerController : MonoBehaviour {
 	PartispiantInfoWindow pInfo;
 	SetCharacterAnimation cAnim;
 	Transform hudrootTrans;
+	public Transform followLblPref;
+	OtherPlayerFollowLbl followLbl;
 
 	PartisipantDistanceDisplay pdDisplay;
 	/// <summary>
@@ -53,6 +55,10 @@ public class OtherPlayerController : MonoBehaviour {
 		ownTrans.rotation = Quaternion.Euler(0, 90, 0);
 
 		partisipantId = null;
+		if (followLbl) {
+			sPool.Despawn(followLbl.transform, sPoolTrans);
+			followLbl = null;
+		}
 
 		if (pdDisplay) {
 			pdDisplay.DeActiveLbl(pDisplayIndex);
@@ -76,6 +82,10 @@ public class OtherPlayerController : MonoBehaviour {
 		this.pInfo = pInfo;
 		partisipantId = pInfo.GetData().partisipantId;
 		pName = pInfo.GetData().myName;
+		if (!followLbl) {
+			followLbl = sPool.Spawn(followLblPref, Vector3.zero, Quaternion.identity, hudrootTrans).GetComponent<OtherPlayerFollowLbl>();
+		}
+		followLbl.SetName(ownTrans, pName);
 
 		// The previous character goes back to the shop pool first, so repeated SetDetail calls
 		// don't leave extra characters spawned.
@@ -129,6 +139,7 @@ public class OtherPlayerController : MonoBehaviour {
 			if (pdDisplay) {
 				pdDisplay.SetDistance(pDisplayIndex,mData.distance);
 			}
+			followLbl.SetDistance(mData.distance);
 		}
 
 		// A dead player stops moving and stays at its last position.
