@@ -84,7 +84,7 @@ public class GameRatePopUpManager : Singleton<GameRatePopUpManager>
 
     void OnRatePopUpClose(AndroidDialogResult ar)
 	{
-		if(ar != AndroidDialogResult.RATED)
+		if(ar != AndroidDialogResult.REMIND)
 		{
 			// The assignment sets the field and passes true to Save.
 			ES2.Save<bool> (isRatePop = true, ratePopupSaveTag);
