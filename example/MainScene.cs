@@ -233,7 +233,6 @@ public static partial class MainScene
         Add<OpenLeaderboardBtn>(Button("MultiLeaderboardBtn", menuUI, 100, -650)).game = GameMode.MultiMode;
         Button("AchievementBtn", menuUI, -250, -650, achieve.ShowAchievementUI);
         Button("ShareBtn", menuUI, 250, -650, social.SocialShare);
-        Button("TestCoinBtn", menuUI, 0, 650, data.TestAddCoin);
 
         BuildShop();
         BuildOptions();
