@@ -86,6 +86,7 @@ public class OtherPlayerController : MonoBehaviour {
 			followLbl = sPool.Spawn(followLblPref, Vector3.zero, Quaternion.identity, hudrootTrans).GetComponent<OtherPlayerFollowLbl>();
 		}
 		followLbl.SetName(ownTrans, pName);
+		followLbl.SetDistance(pInfo.distance);
 
 		// The previous character goes back to the shop pool first, so repeated SetDetail calls
 		// don't leave extra characters spawned.
@@ -105,6 +106,7 @@ public class OtherPlayerController : MonoBehaviour {
 			this.pdDisplay = pdDisplay;
 			pDisplayIndex = pdDisplay.GetEmptyIndex();
 			pdDisplay.SetNameLbl(pDisplayIndex,pName);
+			pdDisplay.SetDistance(pDisplayIndex,pInfo.distance);
 		}
 	}
 

@@ -203,6 +203,7 @@ public class UIManager : Singleton<UIManager> {
                 break;
             case PauseMenuAction.GoToMenu:
                 mCtrl.GoToMenu();
+                if (!isSingleMode) mgManager.PlayerDie();
                 msBar.Reset();
 
                 isPlay = false;

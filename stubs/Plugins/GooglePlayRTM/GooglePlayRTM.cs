@@ -115,6 +115,7 @@ public class GooglePlayRTM : Singleton<GooglePlayRTM>
     // Host side: another player invites this device into a new room; returns the invitation id.
     public static string HostInvite(string inviterPlayerId, string inviterName)
     {
+        if (Singleton<GooglePlayManager>.Instance.player == null) { Debug.Log("GooglePlayRTM: invitation from " + inviterName + " not delivered: not signed in"); return null; }
         GP_Invite inv = new GP_Invite();
         inv.id = "inv_" + (++inviteCount);
         inv.roomId = "room_" + (++roomCount);
