@@ -2,6 +2,7 @@
 // start's own commands, reading what the program printed.
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -16,10 +17,11 @@ public static class Game
     public static string DataDir { get; private set; }
 
     // A fresh process as far as the engine, the stand-in services and the save folder go.
-    // keepSaves starts again on the same save folder, as a second launch does.
-    public static void Start(string scene = "Splash", float seconds = 3, bool keepSaves = false)
+    // keepSaves starts again on the same save folder, as a second launch does; language is the device's.
+    public static void Start(string scene = "Splash", float seconds = 3, bool keepSaves = false, SystemLanguage language = SystemLanguage.English)
     {
         Host.Reset();
+        Host.SystemLanguage = language;
         StubServices.Reset();
         ClearQuittingFlags();
         if (!keepSaves || DataDir == null)
@@ -65,12 +67,12 @@ public static class Game
         return now.ToString();
     }
 
-    // A new process: the game's static events drop the handlers of the objects destroyed by the reset,
+    // A new process: the static events of the game and the plug-ins drop the handlers of the objects destroyed by the reset,
     // and singletons of the game's own that refuse to come back once destroyed are let back.
     static void ClearQuittingFlags()
     {
         output = new StringWriter();
-        foreach (Type t in typeof(UIManager).Assembly.GetTypes())
+        foreach (Type t in typeof(UIManager).Assembly.GetTypes().Concat(typeof(ES2).Assembly.GetTypes()))
             foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
             {
                 if (f.Name == "applicationIsQuitting") f.SetValue(null, false);

@@ -30,6 +30,12 @@ public class UILabel : UIWidget
 {
     public string text = "";
     public int fontSize = 16;
+
+    public void SetCurrentSelection()
+    {
+        UIPopupList p = UIPopupList.current;
+        if (p != null) text = p.isLocalized ? Localization.Get(p.value) : p.value;
+    }
 }
 
 public class UISprite : UIWidget
