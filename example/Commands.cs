@@ -28,7 +28,11 @@ public static partial class Commands
                 if ((go = Find(string.Join(" ", a, 1, a.Length - 3))) != null)
                     UICamera.Drag(go, new Vector2(F(a[a.Length - 2]), F(a[a.Length - 1])));
                 return;
-            case "key": Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), a[1], true)); Host.Step(); return;
+            case "key":
+                KeyCode k;
+                if (Enum.TryParse(a[1], true, out k)) { Host.PressKey(k); Host.Step(); }
+                else Console.WriteLine("unknown key " + a[1]);
+                return;
             case "mouse": Host.MousePosition = new Vector3(F(a[1]), F(a[2]), 0); return;
             case "scroll": Host.SetAxis("Mouse ScrollWheel", F(a[1])); return;
             case "select":

@@ -20,14 +20,6 @@ public class EventDelegate
         if (call != null && call.Target is MonoBehaviour mb) { target = mb; methodName = call.Method.Name; }
     }
 
-    public EventDelegate(MonoBehaviour target, string methodName)
-    {
-        this.target = target;
-        this.methodName = methodName;
-    }
-
-    public bool isValid { get { return mCallback != null || (target != null && !string.IsNullOrEmpty(methodName)); } }
-
     bool Matches(Callback call)
     {
         if (mCallback != null && mCallback.Equals(call)) return true;
@@ -70,12 +62,6 @@ public class EventDelegate
         }
     }
 
-    public static bool IsValid(List<EventDelegate> list)
-    {
-        if (list != null) foreach (EventDelegate del in list) if (del != null && del.isValid) return true;
-        return false;
-    }
-
     public static EventDelegate Add(List<EventDelegate> list, Callback callback) { return Add(list, callback, false); }
 
     public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot)
@@ -87,33 +73,11 @@ public class EventDelegate
         return del;
     }
 
-    public static void Add(List<EventDelegate> list, EventDelegate ev) { Add(list, ev, ev.oneShot); }
-
-    public static void Add(List<EventDelegate> list, EventDelegate ev, bool oneShot)
-    {
-        foreach (EventDelegate d in list) if (d == ev || (d != null && d.target == ev.target && d.methodName == ev.methodName && d.mCallback == ev.mCallback)) return;
-        ev.oneShot = oneShot;
-        list.Add(ev);
-    }
-
     public static EventDelegate Set(List<EventDelegate> list, Callback callback)
     {
         list.Clear();
         EventDelegate del = new EventDelegate(callback);
         list.Add(del);
         return del;
-    }
-
-    public static void Set(List<EventDelegate> list, EventDelegate del)
-    {
-        list.Clear();
-        list.Add(del);
-    }
-
-    public static bool Remove(List<EventDelegate> list, Callback callback)
-    {
-        for (int i = 0; i < list.Count; ++i)
-            if (list[i] != null && list[i].Matches(callback)) { list.RemoveAt(i); return true; }
-        return false;
     }
 }

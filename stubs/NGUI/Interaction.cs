@@ -109,8 +109,6 @@ public class UIGrid : MonoBehaviour
     public bool hideInactive;
     bool mReposition;
 
-    public bool repositionNow { get { return mReposition; } set { if (value) { mReposition = true; enabled = true; } } }
-
     public List<Transform> GetChildList()
     {
         List<Transform> list = new List<Transform>();
@@ -122,8 +120,6 @@ public class UIGrid : MonoBehaviour
         }
         return list;
     }
-
-    public void AddChild(Transform trans) { AddChild(trans, true); }
 
     public void AddChild(Transform trans, bool sort)
     {
@@ -160,8 +156,6 @@ public class UIScrollView : MonoBehaviour
     public Vector2 customMovement = new Vector2(1f, 0f);
     public UICenterOnChild centerOnChild;
 
-    public UIPanel panel { get { return GetComponent<UIPanel>(); } }
-
     public bool canMoveHorizontally
     {
         get { return movement == Movement.Horizontal || movement == Movement.Unrestricted || (movement == Movement.Custom && customMovement.x != 0f); }
@@ -188,9 +182,6 @@ public class UIScrollView : MonoBehaviour
 public class UICenterOnChild : MonoBehaviour
 {
     public float springStrength = 8f;
-    GameObject mCenteredObject;
-
-    public GameObject centeredObject { get { return mCenteredObject; } }
 
     protected void OnEnable()
     {
@@ -225,7 +216,6 @@ public class UICenterOnChild : MonoBehaviour
         if (sv != null && !sv.canMoveHorizontally) v.x = pt.localPosition.x;
         if (sv != null && !sv.canMoveVertically) v.y = pt.localPosition.y;
         v.z = pt.localPosition.z;
-        mCenteredObject = target.gameObject;
         SpringPanel.Begin(panel.cachedGameObject, v, springStrength);
     }
 }

@@ -36,8 +36,6 @@ public static class Localization
         return mIndex >= 0;
     }
 
-    public static bool Exists(string key) { Load(); return mDictionary.ContainsKey(key); }
-
     public static string Get(string key)
     {
         if (key == null) return null;

@@ -4,8 +4,6 @@ using UnityEngine;
 public class UICamera : MonoBehaviour
 {
     public static GameObject hoveredObject;
-    public static bool isDragging;
-    public static int currentTouchID = -100;
 
     public static bool IsHighlighted(GameObject go) { return hoveredObject != null && hoveredObject == go; }
 
@@ -19,16 +17,12 @@ public class UICamera : MonoBehaviour
 
     public static void Press(GameObject go, bool pressed)
     {
-        currentTouchID = -1;
         Notify(go, "OnPress", pressed);
-        currentTouchID = -100;
     }
 
     public static void Click(GameObject go)
     {
-        currentTouchID = -1;
         Notify(go, "OnClick", null);
-        currentTouchID = -100;
     }
 
     public static void Tap(GameObject go)
@@ -40,13 +34,9 @@ public class UICamera : MonoBehaviour
 
     public static void Drag(GameObject go, Vector2 delta)
     {
-        currentTouchID = -1;
-        isDragging = true;
         Notify(go, "OnDragStart", null);
         Notify(go, "OnDrag", delta);
         Notify(go, "OnDragEnd", null);
-        isDragging = false;
-        currentTouchID = -100;
     }
 
     public static void Hover(GameObject go, bool isOver)

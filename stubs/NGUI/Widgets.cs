@@ -6,24 +6,12 @@ public abstract class UIRect : MonoBehaviour
 {
     public Transform cachedTransform { get { return transform; } }
     public GameObject cachedGameObject { get { return gameObject; } }
-    public abstract float alpha { get; set; }
 }
 
 public class UIWidget : UIRect
 {
     public Color color = Color.white;
     public int width = 100;
-    public int height = 100;
-    public int depth;
-
-    public override float alpha
-    {
-        get { return color.a; }
-        set { Color c = color; c.a = value; color = c; }
-    }
-
-    public virtual void MarkAsChanged() { }
-    public virtual void MakePixelPerfect() { }
 }
 
 public class UILabel : UIWidget
@@ -77,14 +65,10 @@ public class UIProgressBar : MonoBehaviour
 
 public class UIDrawCall
 {
-    public enum Clipping { None = 0, TextureMask = 1, SoftClip = 3, ConstrainButDontClip = 4 }
+    public enum Clipping { None = 0, SoftClip = 3 }
 }
 
 public class UIPanel : UIRect
 {
     public UIDrawCall.Clipping clipping = UIDrawCall.Clipping.None;
-    public int depth;
-    [SerializeField] float mAlpha = 1f;
-
-    public override float alpha { get { return mAlpha; } set { mAlpha = NGUIMath.Clamp01(value); } }
 }

@@ -6,18 +6,15 @@ namespace AdvancedInspector
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct)]
     public class AdvancedInspectorAttribute : Attribute
     {
-        public bool InspectDefaultItems, ShowScript = true;
         public AdvancedInspectorAttribute() { }
-        public AdvancedInspectorAttribute(bool inspectDefaultItems, bool showScript) { InspectDefaultItems = inspectDefaultItems; ShowScript = showScript; }
+        public AdvancedInspectorAttribute(bool inspectDefaultItems, bool showScript) { }
     }
 
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property | AttributeTargets.Method)]
     public class InspectAttribute : Attribute
     {
-        public string MethodName;
-        public bool Inverted;
         public InspectAttribute() { }
-        public InspectAttribute(string methodName, bool inverted = false) { MethodName = methodName; Inverted = inverted; }
+        public InspectAttribute(string methodName, bool inverted = false) { }
     }
 
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
@@ -26,8 +23,7 @@ namespace AdvancedInspector
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
     public class RangeValueAttribute : Attribute
     {
-        public float Min, Max;
-        public RangeValueAttribute(float min, float max) { Min = min; Max = max; }
+        public RangeValueAttribute(float min, float max) { }
     }
 
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
@@ -36,7 +32,6 @@ namespace AdvancedInspector
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property | AttributeTargets.Method)]
     public class TabAttribute : Attribute
     {
-        public Enum Tab;
-        public TabAttribute(object tab) { Tab = (Enum)tab; }
+        public TabAttribute(object tab) { }
     }
 }

@@ -3,11 +3,9 @@ using UnityEngine;
 
 public class AndroidMessage
 {
-    public string title, message;
-
     public static AndroidMessage Create(string title, string message)
     {
         Debug.Log("AndroidMessage.Create(" + title + ", " + message + ")");
-        return new AndroidMessage { title = title, message = message };
+        return new AndroidMessage();
     }
 }

@@ -9,12 +9,11 @@ public class AndroidRateUsPopUp
 {
     public static AndroidRateUsPopUp Last;
     public event Action<AndroidDialogResult> ActionComplete = delegate { };
-    public string title, message, url;
 
     public static AndroidRateUsPopUp Create(string title, string message, string url)
     {
         Debug.Log("AndroidRateUsPopUp.Create(" + title + ", " + message + ", " + url + ")");
-        return Last = new AndroidRateUsPopUp { title = title, message = message, url = url };
+        return Last = new AndroidRateUsPopUp();
     }
 
     public void Answer(AndroidDialogResult result)

@@ -12,7 +12,6 @@ public class AndroidInAppPurchaseManager : Singleton<AndroidInAppPurchaseManager
 
     // Test-only: when a test sets it true, Purchase succeeds. Default false: the stand-in answers unpaid.
     public static bool TestPays;
-    static int orders;
     static AndroidInventory inventory = new AndroidInventory();
     static List<string> skus = new List<string>();
 
@@ -50,7 +49,7 @@ public class AndroidInAppPurchaseManager : Singleton<AndroidInAppPurchaseManager
         else if (!TestPays) r = new BillingResult(ERROR, "unpaid: the stand-in takes no payment");
         else
         {
-            var p = new GooglePurchaseTemplate { SKU = sku, orderId = "TEST.ORDER." + (++orders) };
+            var p = new GooglePurchaseTemplate { SKU = sku };
             inventory.Purchases[sku] = p;
             r = new BillingResult(OK, "purchased", p);
         }
@@ -73,7 +72,6 @@ public class AndroidInAppPurchaseManager : Singleton<AndroidInAppPurchaseManager
     public static void TestReset()
     {
         TestPays = false;
-        orders = 0;
         inventory = new AndroidInventory();
         skus.Clear();
     }

@@ -13,7 +13,7 @@ public class BillingResult
 
 public class GooglePurchaseTemplate
 {
-    public string SKU, orderId;
+    public string SKU;
 }
 
 public class GoogleProductTemplate

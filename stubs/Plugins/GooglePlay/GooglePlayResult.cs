@@ -1,12 +1,11 @@
 // Stand-in for the Google Play games result types (GooglePlayResult, GP_LeaderboardResult,
 // GooglePlayConnectionResult, GP_GamesStatusCodes).
-public enum GP_GamesStatusCodes { STATUS_OK = 0, STATUS_INTERNAL_ERROR = 1, STATUS_CLIENT_RECONNECT_REQUIRED = 2 }
+public enum GP_GamesStatusCodes { STATUS_OK = 0, STATUS_CLIENT_RECONNECT_REQUIRED = 2 }
 
 public class GooglePlayResult
 {
     public GP_GamesStatusCodes response;
-    public string Message;
-    public GooglePlayResult(GP_GamesStatusCodes response, string message) { this.response = response; Message = message; }
+    public GooglePlayResult(GP_GamesStatusCodes response, string message) { this.response = response; }
     public bool IsSucceeded { get { return response == GP_GamesStatusCodes.STATUS_OK; } }
     public bool isSuccess { get { return IsSucceeded; } }
 }

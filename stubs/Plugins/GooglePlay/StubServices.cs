@@ -1,5 +1,5 @@
 // Stand-in services' test hook: puts the remote services' state (sign-in, leaderboards, achievements,
-// billing, the open rate dialog) back to a fresh start.
+// billing, the open rate dialog, the audio mutes) back to a fresh start.
 public static class StubServices
 {
     public static void Reset()
@@ -8,5 +8,6 @@ public static class StubServices
         GooglePlayManager.TestReset();
         AndroidInAppPurchaseManager.TestReset();
         AndroidRateUsPopUp.Last = null;
+        DarkTonic.MasterAudio.MasterAudio.TestReset();
     }
 }

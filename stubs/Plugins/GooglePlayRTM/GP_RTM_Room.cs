@@ -1,11 +1,11 @@
 // Stand-in for the Google Play real-time multiplayer room: the room, its participants, a received package and an invitation.
 using System.Collections.Generic;
 
-public enum GP_RTM_RoomStatus { ROOM_VARIANT_DEFAULT, ROOM_STATUS_CONNECTING, ROOM_STATUS_ACTIVE, ROOM_STATUS_DELETED }
+public enum GP_RTM_RoomStatus { ROOM_VARIANT_DEFAULT, ROOM_STATUS_CONNECTING, ROOM_STATUS_ACTIVE }
 
-public enum GP_RTM_ParticipantStatus { STATUS_INVITED, STATUS_JOINED, STATUS_LEFT }
+public enum GP_RTM_ParticipantStatus { STATUS_INVITED, STATUS_JOINED }
 
-public enum GP_RTM_PackageType { RELIABLE, UNRELIABLE }
+public enum GP_RTM_PackageType { RELIABLE }
 
 public class GP_Participant
 {
@@ -23,18 +23,12 @@ public class GP_Participant
 public class GP_RTM_Room
 {
     public string id;
-    public string creatorId;
     public GP_RTM_RoomStatus status = GP_RTM_RoomStatus.ROOM_VARIANT_DEFAULT;
     public List<GP_Participant> participants = new List<GP_Participant>();
 
     public GP_Participant GetParticipantById(string id)
     {
         return participants.Find(p => p.id == id);
-    }
-
-    public GP_Participant GetParticipantByPlayerId(string playerId)
-    {
-        return participants.Find(p => p.playerId == playerId);
     }
 }
 

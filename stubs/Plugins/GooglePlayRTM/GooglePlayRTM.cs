@@ -42,7 +42,6 @@ public class GooglePlayRTM : Singleton<GooglePlayRTM>
         GP_Invite inv = invitations[invitationId];
         invitations.Remove(invitationId);
         NewRoom(inv.roomId);
-        currentRoom.creatorId = inv.inviter.id;
         AddParticipant(inv.inviter.id, inv.inviter.playerId, inv.inviter.DisplayName);
     }
 
@@ -63,7 +62,6 @@ public class GooglePlayRTM : Singleton<GooglePlayRTM>
         GooglePlayerTemplate me = Singleton<GooglePlayManager>.Instance.player;
         currentRoom = new GP_RTM_Room();
         currentRoom.id = roomId;
-        currentRoom.creatorId = ParticipantId(me.playerId);
         currentRoom.status = GP_RTM_RoomStatus.ROOM_STATUS_CONNECTING;
         AddParticipant(ParticipantId(me.playerId), me.playerId, me.name);
         isConnectPending = true;

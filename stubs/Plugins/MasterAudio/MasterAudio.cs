@@ -10,6 +10,9 @@ namespace DarkTonic.MasterAudio
         public static string PlaylistName { get; private set; }
         public static bool PlaylistPlaying { get; private set; }
 
+        // Test hook: the state of a fresh process.
+        public static void TestReset() { playlistsMuted = mixerMuted = PlaylistPlaying = false; PlaylistName = null; }
+
         public static bool PlaylistsMuted
         {
             get { return playlistsMuted; }
@@ -40,20 +43,12 @@ namespace DarkTonic.MasterAudio
             return true;
         }
 
-        public static bool PlaySoundAndForget(string sType, float volumePercentage = 1f) { return PlaySound(sType, volumePercentage); }
-
-        public static void StopAllOfSound(string sType) { Debug.Log("MasterAudio: stop sound " + sType); }
-
-        public static void StartPlaylist(string playlistName) { ChangePlaylistByName(playlistName); }
-
         public static void ChangePlaylistByName(string playlistName, bool playFirstClip = true)
         {
             PlaylistName = playlistName;
             PlaylistPlaying = playFirstClip;
             if (playFirstClip && !playlistsMuted) Debug.Log("MasterAudio: playlist " + playlistName);
         }
-
-        public static void StopPlaylist() { PlaylistPlaying = false; Debug.Log("MasterAudio: stop playlist"); }
 
         public static void PausePlaylist() { PlaylistPlaying = false; Debug.Log("MasterAudio: pause playlist"); }
 

@@ -23,8 +23,6 @@ namespace PathologicalGames
             }
         }
 
-        public bool ContainsKey(string key) { return TryGetValue(key, out _); }
-
         public bool TryGetValue(string key, out SpawnPool pool)
         {
             return pools.TryGetValue(key, out pool) && pool != null;

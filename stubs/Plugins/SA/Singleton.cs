@@ -22,8 +22,6 @@ namespace SA.Common.Pattern
             }
         }
 
-        public static bool HasInstance { get { return !IsDestroyed; } }
-
         public static bool IsDestroyed { get { return _instance == null; } }
 
         protected virtual void OnDestroy()

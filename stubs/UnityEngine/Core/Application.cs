@@ -11,7 +11,6 @@ namespace UnityEngine
             if (!Host.scenes.ContainsKey(name)) { Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings."); return; }
             Host.pendingLevel = name;
         }
-        public static void LoadLevel(int index) { LoadLevel(Host.SceneName(index)); }
         public static AsyncOperation LoadLevelAdditiveAsync(string name)
         {
             if (!Host.scenes.ContainsKey(name)) { Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings."); return null; }
@@ -19,8 +18,6 @@ namespace UnityEngine
             Host.pendingLoads.Add(Tuple.Create(name, op, true));
             return op;
         }
-        public static string loadedLevelName { get { return Host.loadedLevelName; } }
-        public static int loadedLevel { get { return Host.SceneIndex(Host.loadedLevelName); } }
 
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
         public static void Quit() { Debug.Log("Application.Quit"); Host.QuitRequested = true; }
@@ -36,8 +33,5 @@ namespace UnityEngine
                 return p;
             }
         }
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isEditor { get { return false; } }
-        public static string version { get { return "1.0"; } }
     }
 }

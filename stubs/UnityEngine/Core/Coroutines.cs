@@ -12,9 +12,6 @@ namespace UnityEngine
     {
         internal bool done;
         public bool isDone { get { return done; } }
-        public float progress { get { return done ? 1f : 0f; } }
-        public bool allowSceneActivation = true;
-        public int priority;
     }
 
     public sealed class Coroutine : YieldInstruction

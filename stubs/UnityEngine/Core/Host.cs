@@ -10,7 +10,7 @@ namespace UnityEngine
         public const float FrameTime = 1f / 60f;
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly List<string> sceneOrder = new List<string>();
-        internal static string pendingLevel, loadedLevelName = "";
+        internal static string pendingLevel;
         internal static readonly List<Tuple<string, AsyncOperation, bool>> pendingLoads = new List<Tuple<string, AsyncOperation, bool>>();
         static bool quitSent;
 
@@ -22,10 +22,8 @@ namespace UnityEngine
         public static readonly List<Exception> Exceptions = new List<Exception>();
         public static bool RethrowExceptions;
 
-        public static IEnumerable<GameObject> AllObjects { get { return Engine.objects.Where(g => !g.destroyed && g.InScene).ToList(); } }
         public static IEnumerable<GameObject> RootObjects { get { return Engine.objects.Where(g => !g.destroyed && g.transform.m_parent == null && !g.isTemplate).ToList(); } }
 
-        internal static string SceneName(int index) { return index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : "#" + index; }
         internal static int SceneIndex(string name) { return sceneOrder.IndexOf(name); }
 
         public static void RegisterScene(string name, Action build)
@@ -41,9 +39,8 @@ namespace UnityEngine
             if (!additive)
             {
                 foreach (var g in Engine.objects.ToArray())
-                    if (!g.destroyed && g.transform.m_parent == null && !g.dontDestroy && !g.isTemplate) Engine.DestroyNow(g);
+                    if (!g.destroyed && g.transform.m_parent == null && !g.isTemplate) Engine.DestroyNow(g);
                 LoadedScenes.Clear();
-                loadedLevelName = name;
             }
             LoadedScenes.Add(name);
             Engine.suspend++;
@@ -98,7 +95,7 @@ namespace UnityEngine
             Engine.objects.Clear(); Engine.behaviours.Clear(); Engine.colliders.Clear(); Engine.bodies.Clear();
             Engine.destroyQueue.Clear(); Engine.pendingStart.Clear(); Engine.suspend = 0;
             Sched.all.Clear(); Sched.invokes.Clear();
-            LoadedScenes.Clear(); loadedLevelName = ""; pendingLevel = null; pendingLoads.Clear();
+            LoadedScenes.Clear(); pendingLevel = null; pendingLoads.Clear();
             Time.Reset(); Input.Reset(); Physics.Reset();
             MousePosition = Vector3.zero; QuitRequested = false; quitSent = false;
             SystemLanguage = SystemLanguage.English; Exceptions.Clear();

@@ -1,7 +1,6 @@
 // Stand-in for the game engine (UnityEngine): MonoBehaviour with coroutines and Invoke.
 using System;
 using System.Collections;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -19,16 +18,10 @@ namespace UnityEngine
             return Sched.Start(this, r, methodName);
         }
         public void StopCoroutine(string methodName) { Sched.Stop(c => c.owner == this && c.method == methodName); }
-        public void StopCoroutine(IEnumerator routine) { Sched.Stop(c => c.owner == this && c.routine == routine); }
-        public void StopCoroutine(Coroutine routine) { Sched.Stop(c => c == routine); }
         public void StopAllCoroutines() { Sched.Stop(c => c.owner == this); }
 
         public void Invoke(string methodName, float time) { Sched.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Sched.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Sched.invokes.RemoveAll(i => i.owner == this); }
         public void CancelInvoke(string methodName) { Sched.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-        public bool IsInvoking() { return Sched.invokes.Any(i => i.owner == this); }
-        public bool IsInvoking(string methodName) { return Sched.invokes.Any(i => i.owner == this && i.method == methodName); }
-
     }
 }

@@ -8,35 +8,31 @@ namespace UnityEngine
         internal static double timeD, unscaledD, realD;
         internal static float dt = 1f / 60f;
         public static float time { get { return (float)timeD; } }
-        public static float unscaledTime { get { return (float)unscaledD; } }
         public static float deltaTime { get { return dt * timeScale; } }
         public static float unscaledDeltaTime { get { return dt; } }
         public static float timeScale = 1f;
-        public static float fixedDeltaTime = 1f / 60f;
         public static float realtimeSinceStartup { get { return (float)realD; } }
         public static int frameCount { get; internal set; }
-        internal static void Reset() { timeD = unscaledD = realD = 0; dt = 1f / 60f; timeScale = 1f; fixedDeltaTime = 1f / 60f; frameCount = 0; }
+        internal static void Reset() { timeD = unscaledD = realD = 0; dt = 1f / 60f; timeScale = 1f; frameCount = 0; }
     }
 
     public static class Input
     {
-        internal static readonly HashSet<KeyCode> pending = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> pending = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
         internal static readonly Dictionary<string, float> pendingAxes = new Dictionary<string, float>(), axes = new Dictionary<string, float>();
         public static Vector3 mousePosition { get { return Host.MousePosition; } }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKey(KeyCode key) { return down.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
         public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out var v) ? v : 0f; }
 
         internal static void BeginFrame()
         {
-            up.Clear(); up.UnionWith(down); up.ExceptWith(pending);
             down.Clear(); down.UnionWith(pending); pending.Clear();
             axes.Clear(); foreach (var p in pendingAxes) axes[p.Key] = p.Value; pendingAxes.Clear();
         }
         internal static void Reset()
         {
-            pending.Clear(); down.Clear(); up.Clear(); pendingAxes.Clear(); axes.Clear();
+            pending.Clear(); down.Clear(); pendingAxes.Clear(); axes.Clear();
         }
     }
 }
