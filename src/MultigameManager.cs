@@ -21,7 +21,6 @@ public class MultigameManager : Singleton<MultigameManager>
     public UIGrid partisipantGrid;
     public Transform otherPlayerPref;
     public PartisipantDistanceDisplay pdDisplay;
-    public int winPointPerRace = 1;
 
     SpawnPool sPool;
     Transform sPoolTrans;
@@ -340,7 +339,7 @@ public class MultigameManager : Singleton<MultigameManager>
             lRank[i].ranking = (i > 0 && lRank[i].distance == lRank[i - 1].distance) ? lRank[i - 1].ranking : i + 1;
             if (lRank[i].ranking == 1)
             {
-                lRank[i].AddWindPoint(winPointPerRace);
+                lRank[i].AddWindPoint(1);
             }
         }
 

@@ -18,11 +18,11 @@ public class MyHUDText : MonoBehaviour
 
     List<HudLabel> lHudLabel = new List<HudLabel>();
 
-    public void Add(object text, Color color, float seconds)
+    public void Add(string text, Color color, float seconds)
     {
         HudLabel hLabel = new HudLabel();
         hLabel.lbl = NGUITools.AddChild(gameObject, labelTemplate.gameObject).GetComponent<UILabel>();
-        hLabel.lbl.text = text.ToString();
+        hLabel.lbl.text = text;
         hLabel.lbl.color = color;
         hLabel.lbl.gameObject.SetActive(true);
         hLabel.endTime = Time.time + seconds;
@@ -30,7 +30,7 @@ public class MyHUDText : MonoBehaviour
         lHudLabel.Add(hLabel);
     }
 
-    public void Add(object text, Color color, float seconds, int fontSize)
+    public void Add(string text, Color color, float seconds, int fontSize)
     {
         Add(text, color, seconds);
         lHudLabel[lHudLabel.Count - 1].lbl.fontSize = fontSize;
