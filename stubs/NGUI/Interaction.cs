@@ -4,15 +4,12 @@ using UnityEngine;
 
 public class UIButton : MonoBehaviour
 {
-    public static UIButton current;
+    static UIButton current;
     public List<EventDelegate> onClick = new List<EventDelegate>();
-    internal bool colliderEnabled = true;
-
-    public bool isEnabled { get { return enabled && colliderEnabled; } set { colliderEnabled = value; } }
 
     protected void OnClick()
     {
-        if (current != null || !isEnabled) return;
+        if (current != null || !enabled) return;
         current = this;
         EventDelegate.Execute(onClick);
         current = null;
@@ -21,33 +18,33 @@ public class UIButton : MonoBehaviour
 
 public class UIToggle : MonoBehaviour
 {
-    public static List<UIToggle> list = new List<UIToggle>();
-    public static UIToggle current;
+    static readonly List<UIToggle> list = new List<UIToggle>();
+    static UIToggle current;
 
     public int group;
-    public bool startsActive;
-    public bool optionCanBeNone;
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
-    bool mIsActive = true;
+    [SerializeField] bool mIsActive;
     bool mStarted;
 
     public bool value
     {
-        get { return mStarted ? mIsActive : startsActive; }
+        get { return mIsActive; }
         set
         {
-            if (!mStarted) startsActive = value;
-            else if (group == 0 || value || optionCanBeNone) Set(value);
+            if (!mStarted) mIsActive = value;
+            else if (group == 0 || value) Set(value);
         }
     }
 
     protected void OnEnable() { list.Add(this); }
     protected void OnDisable() { list.Remove(this); }
 
+    // the starting value is set again at Start, so its group and onChange hear of it, as in NGUI
     protected void Start()
     {
         if (mStarted) return;
+        bool startsActive = mIsActive;
         mIsActive = !startsActive;
         mStarted = true;
         Set(startsActive);
@@ -55,9 +52,9 @@ public class UIToggle : MonoBehaviour
 
     protected void OnClick() { if (enabled) value = !value; }
 
-    public void Set(bool state)
+    void Set(bool state)
     {
-        if (!mStarted) { mIsActive = state; startsActive = state; return; }
+        if (!mStarted) { mIsActive = state; return; }
         if (mIsActive == state) return;
         if (group != 0 && state)
             foreach (UIToggle t in list.ToArray())
@@ -103,21 +100,13 @@ public class UIGrid : MonoBehaviour
     public enum Arrangement { Horizontal, Vertical }
 
     public Arrangement arrangement = Arrangement.Horizontal;
-    public int maxPerLine;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
-    public bool hideInactive;
-    bool mReposition;
 
     public List<Transform> GetChildList()
     {
         List<Transform> list = new List<Transform>();
-        Transform mine = transform;
-        for (int i = 0; i < mine.childCount; ++i)
-        {
-            Transform t = mine.GetChild(i);
-            if (!hideInactive || t.gameObject.activeSelf) list.Add(t);
-        }
+        foreach (Transform t in transform) list.Add(t);
         return list;
     }
 
@@ -130,41 +119,28 @@ public class UIGrid : MonoBehaviour
 
     protected void Start() { Reposition(); }
 
-    protected void Update() { if (mReposition) Reposition(); }
-
     public void Reposition()
     {
-        mReposition = false;
-        int x = 0, y = 0;
+        int i = 0;
         foreach (Transform t in GetChildList())
         {
             float z = t.localPosition.z;
-            t.localPosition = arrangement == Arrangement.Horizontal
-                ? new Vector3(cellWidth * x, -cellHeight * y, z)
-                : new Vector3(cellWidth * y, -cellHeight * x, z);
-            if (maxPerLine > 0 && ++x >= maxPerLine) { x = 0; ++y; }
-            else if (maxPerLine <= 0) ++x;
+            t.localPosition = arrangement == Arrangement.Horizontal ? new Vector3(cellWidth * i, 0f, z) : new Vector3(0f, -cellHeight * i, z);
+            ++i;
         }
     }
 }
 
 public class UIScrollView : MonoBehaviour
 {
-    public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
+    public enum Movement { Horizontal, Vertical }
 
     public Movement movement = Movement.Horizontal;
-    public Vector2 customMovement = new Vector2(1f, 0f);
     public UICenterOnChild centerOnChild;
 
-    public bool canMoveHorizontally
-    {
-        get { return movement == Movement.Horizontal || movement == Movement.Unrestricted || (movement == Movement.Custom && customMovement.x != 0f); }
-    }
+    public bool canMoveHorizontally { get { return movement == Movement.Horizontal; } }
 
-    public bool canMoveVertically
-    {
-        get { return movement == Movement.Vertical || movement == Movement.Unrestricted || (movement == Movement.Custom && customMovement.y != 0f); }
-    }
+    public bool canMoveVertically { get { return movement == Movement.Vertical; } }
 
     protected void OnDrag(Vector2 delta)
     {

@@ -23,7 +23,7 @@ public static class Localization
         {
             if (mLanguage == value) return;
             if (Select(value))
-                foreach (GameObject go in new List<GameObject>(Host.RootObjects))
+                foreach (GameObject go in Host.RootObjects)
                     if (go != null) go.BroadcastMessage("OnLocalize", null, SendMessageOptions.DontRequireReceiver);
         }
     }
@@ -39,7 +39,7 @@ public static class Localization
     public static string Get(string key)
     {
         if (key == null) return null;
-        if (mLanguage == null) { string unused = language; }
+        if (mLanguage == null) _ = language;
         string[] vals;
         if (mIndex >= 0 && mDictionary.TryGetValue(key, out vals) && mIndex < vals.Length && vals[mIndex] != "") return vals[mIndex];
         return key;

@@ -11,7 +11,7 @@ public abstract class UITweener : MonoBehaviour
 {
     public enum Style { Once, Loop, PingPong }
 
-    public static UITweener current;
+    static UITweener current;
 
     public Style style = Style.Once;
     public float delay;

@@ -10,8 +10,6 @@ public class UICamera : MonoBehaviour
     public static void Notify(GameObject go, string funcName, object obj)
     {
         if (go == null || !go.activeInHierarchy) return;
-        UIButton b = go.GetComponent<UIButton>();
-        if (b != null && !b.colliderEnabled) return;
         go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
     }
 
@@ -20,16 +18,11 @@ public class UICamera : MonoBehaviour
         Notify(go, "OnPress", pressed);
     }
 
-    public static void Click(GameObject go)
-    {
-        Notify(go, "OnClick", null);
-    }
-
     public static void Tap(GameObject go)
     {
         Press(go, true);
         Press(go, false);
-        Click(go);
+        Notify(go, "OnClick", null);
     }
 
     public static void Drag(GameObject go, Vector2 delta)

@@ -1,5 +1,4 @@
 // Replacement for NGUI: the widgets the scripts use (UIRect, UIWidget, UILabel, UISprite, UITexture, UIProgressBar, UIPanel), holding their state.
-using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UIRect : MonoBehaviour
@@ -41,26 +40,9 @@ public class UITexture : UIWidget
 
 public class UIProgressBar : MonoBehaviour
 {
-    public static UIProgressBar current;
-    public List<EventDelegate> onChange = new List<EventDelegate>();
     [SerializeField] float mValue = 1f;
 
-    public float value
-    {
-        get { return mValue; }
-        set
-        {
-            float v = NGUIMath.Clamp01(value);
-            if (mValue == v) return;
-            mValue = v;
-            if (current == null)
-            {
-                current = this;
-                EventDelegate.Execute(onChange);
-                current = null;
-            }
-        }
-    }
+    public float value { get { return mValue; } set { mValue = NGUIMath.Clamp01(value); } }
 }
 
 public class UIDrawCall

@@ -1,7 +1,6 @@
 // Stand-in for the Android AdMob plug-in (AndroidAdMobController, GADBannerSize): logs requests, a loaded
 // interstitial "shows" by opening at once and closing on the next frame.
 using System;
-using System.Collections;
 using SA.Common.Pattern;
 using UnityEngine;
 
@@ -22,7 +21,7 @@ public class AndroidAdMobController : Singleton<AndroidAdMobController>
     public void LoadInterstitialAd()
     {
         Debug.Log("AndroidAdMobController.LoadInterstitialAd()");
-        StartCoroutine(NextFrame(() => { loaded = true; OnInterstitialLoaded(); }));
+        this.Later(() => { loaded = true; OnInterstitialLoaded(); });
     }
 
     public void ShowInterstitialAd()
@@ -31,8 +30,6 @@ public class AndroidAdMobController : Singleton<AndroidAdMobController>
         if (!loaded) return;
         loaded = false;
         OnInterstitialOpened();
-        StartCoroutine(NextFrame(() => OnInterstitialClosed()));
+        this.Later(() => OnInterstitialClosed());
     }
-
-    IEnumerator NextFrame(Action a) { yield return null; a(); }
 }

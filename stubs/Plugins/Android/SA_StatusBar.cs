@@ -3,10 +3,5 @@ using UnityEngine;
 
 public static class SA_StatusBar
 {
-    static string shown;
-    public static string text
-    {
-        get { return shown; }
-        set { shown = value; Debug.Log("SA_StatusBar: " + value); }
-    }
+    public static string text { set { Debug.Log("SA_StatusBar: " + value); } }
 }

@@ -1,7 +1,6 @@
 // Stand-in for the Android in-app billing plug-in (AndroidInAppPurchaseManager). It takes no payment:
 // every Purchase fails (unpaid) unless a test sets TestPays. Results are raised on the next frame.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using SA.Common.Pattern;
 using UnityEngine;
@@ -31,7 +30,7 @@ public class AndroidInAppPurchaseManager : Singleton<AndroidInAppPurchaseManager
     public void LoadStore()
     {
         Debug.Log("AndroidInAppPurchaseManager.LoadStore()");
-        Later(() => ActionBillingSetupFinished(new BillingResult(OK, "billing set up")));
+        this.Later(() => ActionBillingSetupFinished(new BillingResult(OK, "billing set up")));
     }
 
     public void RetrieveProducDetails()
@@ -39,7 +38,7 @@ public class AndroidInAppPurchaseManager : Singleton<AndroidInAppPurchaseManager
         Debug.Log("AndroidInAppPurchaseManager.RetrieveProducDetails()");
         inventory.Products.Clear();
         for (int i = 0; i < skus.Count; i++) inventory.Products.Add(new GoogleProductTemplate { SKU = skus[i], LocalizedPrice = "$" + i + ".99" });
-        Later(() => ActionRetrieveProducsFinished(new BillingResult(OK, skus.Count + " products")));
+        this.Later(() => ActionRetrieveProducsFinished(new BillingResult(OK, skus.Count + " products")));
     }
 
     public void Purchase(string sku)
@@ -54,7 +53,7 @@ public class AndroidInAppPurchaseManager : Singleton<AndroidInAppPurchaseManager
             r = new BillingResult(OK, "purchased", p);
         }
         Debug.Log("AndroidInAppPurchaseManager.Purchase(" + sku + "): " + r.response + " " + r.message);
-        Later(() => ActionProductPurchased(r));
+        this.Later(() => ActionProductPurchased(r));
     }
 
     public void Consume(string sku)
@@ -63,11 +62,9 @@ public class AndroidInAppPurchaseManager : Singleton<AndroidInAppPurchaseManager
         BillingResult r = inventory.Purchases.TryGetValue(sku, out p) ? new BillingResult(OK, "consumed", p) : new BillingResult(ITEM_NOT_OWNED, "item not owned");
         inventory.Purchases.Remove(sku);
         Debug.Log("AndroidInAppPurchaseManager.Consume(" + sku + "): " + r.response + " " + r.message);
-        Later(() => ActionProductConsumed(r));
+        this.Later(() => ActionProductConsumed(r));
     }
 
-    void Later(Action a) { StartCoroutine(NextFrame(a)); }
-    IEnumerator NextFrame(Action a) { yield return null; a(); }
 
     public static void TestReset()
     {

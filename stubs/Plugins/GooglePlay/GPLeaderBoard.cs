@@ -16,9 +16,9 @@ public class GPScore
 public class GPLeaderBoard
 {
     public string Id;
-    public Dictionary<string, long> scores = new Dictionary<string, long>();
+    public Dictionary<string, long> scores;
 
-    public GPLeaderBoard(string id, Dictionary<string, long> others) { Id = id; foreach (var kv in others) scores[kv.Key] = kv.Value; }
+    public GPLeaderBoard(string id, Dictionary<string, long> others) { Id = id; scores = new Dictionary<string, long>(others); }
 
     public List<GPScore> Ranked()
     {

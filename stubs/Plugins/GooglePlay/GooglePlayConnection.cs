@@ -1,7 +1,6 @@
 // Stand-in for the Google Play games sign-in (GooglePlayConnection, GPConnectionState): Connect goes to
 // STATE_CONNECTING at once and to STATE_CONNECTED on the next frame, raising the connection events.
 using System;
-using System.Collections;
 using SA.Common.Pattern;
 using UnityEngine;
 
@@ -20,16 +19,13 @@ public class GooglePlayConnection : Singleton<GooglePlayConnection>
         Debug.Log("GooglePlayConnection.Connect()" + (State == GPConnectionState.STATE_DISCONNECTED ? "" : ": already " + State));
         if (State != GPConnectionState.STATE_DISCONNECTED) return;
         SetState(GPConnectionState.STATE_CONNECTING);
-        StartCoroutine(Connected());
-    }
-
-    IEnumerator Connected()
-    {
-        yield return null;
-        SetState(GPConnectionState.STATE_CONNECTED);
-        Debug.Log("GooglePlayConnection: signed in as " + GooglePlayManager.MyPlayerId);
-        ActionPlayerConnected();
-        ActionConnectionResultReceived(new GooglePlayConnectionResult { IsSuccess = true });
+        this.Later(() =>
+        {
+            SetState(GPConnectionState.STATE_CONNECTED);
+            Debug.Log("GooglePlayConnection: signed in as " + GooglePlayManager.MyPlayerId);
+            ActionPlayerConnected();
+            ActionConnectionResultReceived(new GooglePlayConnectionResult { IsSuccess = true });
+        });
     }
 
     static void SetState(GPConnectionState s)

@@ -2,7 +2,6 @@
 // from StubData/players.json, leaderboards and achievements kept in memory; requests are logged and their
 // results raised on the next frame. Calls made while not connected fail.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -66,7 +65,6 @@ public class GooglePlayManager : Singleton<GooglePlayManager>
     }
 
     static GP_GamesStatusCodes Status { get { return Connected ? GP_GamesStatusCodes.STATUS_OK : GP_GamesStatusCodes.STATUS_CLIENT_RECONNECT_REQUIRED; } }
-    static string StatusMessage { get { return Connected ? "ok" : "not connected"; } }
 
     public void SubmitScoreById(string leaderboardId, long score)
     {
@@ -78,15 +76,15 @@ public class GooglePlayManager : Singleton<GooglePlayManager>
             long best;
             if (!b.scores.TryGetValue(MyPlayerId, out best) || score > best) b.scores[MyPlayerId] = score;
         }
-        var r = new GP_LeaderboardResult(b, Status, StatusMessage);
-        Later(() => ActionScoreSubmited(r));
+        var r = new GP_LeaderboardResult(b, Status);
+        this.Later(() => ActionScoreSubmited(r));
     }
 
     public void LoadPlayerCenteredScores(string leaderboardId, GPBoardTimeSpan span, GPCollectionType collection, int maxResults)
     {
         Debug.Log("GooglePlayManager.LoadPlayerCenteredScores(" + leaderboardId + ", " + span + ", " + collection + ", " + maxResults + ")");
-        var r = new GP_LeaderboardResult(Connected ? Board(leaderboardId) : null, Status, StatusMessage);
-        Later(() => ActionScoresListLoaded(r));
+        var r = new GP_LeaderboardResult(Connected ? Board(leaderboardId) : null, Status);
+        this.Later(() => ActionScoresListLoaded(r));
     }
 
     public void ShowLeaderBoardById(string leaderboardId)
@@ -110,16 +108,14 @@ public class GooglePlayManager : Singleton<GooglePlayManager>
     public void LoadFriends()
     {
         Debug.Log("GooglePlayManager.LoadFriends()" + (Connected ? "" : ": not connected"));
-        var r = new GooglePlayResult(Status, StatusMessage);
-        Later(() =>
+        var r = new GooglePlayResult(Status);
+        this.Later(() =>
         {
             if (r.IsSucceeded) friendsList = new List<string>(fileFriends);
             ActionFriendsListLoaded(r);
         });
     }
 
-    void Later(Action a) { StartCoroutine(NextFrame(a)); }
-    IEnumerator NextFrame(Action a) { yield return null; a(); }
 
     public static void TestReset()
     {

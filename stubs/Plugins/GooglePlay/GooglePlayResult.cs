@@ -5,7 +5,7 @@ public enum GP_GamesStatusCodes { STATUS_OK = 0, STATUS_CLIENT_RECONNECT_REQUIRE
 public class GooglePlayResult
 {
     public GP_GamesStatusCodes response;
-    public GooglePlayResult(GP_GamesStatusCodes response, string message) { this.response = response; }
+    public GooglePlayResult(GP_GamesStatusCodes response) { this.response = response; }
     public bool IsSucceeded { get { return response == GP_GamesStatusCodes.STATUS_OK; } }
     public bool isSuccess { get { return IsSucceeded; } }
 }
@@ -13,7 +13,7 @@ public class GooglePlayResult
 public class GP_LeaderboardResult : GooglePlayResult
 {
     public GPLeaderBoard Leaderboard;
-    public GP_LeaderboardResult(GPLeaderBoard board, GP_GamesStatusCodes response, string message) : base(response, message) { Leaderboard = board; }
+    public GP_LeaderboardResult(GPLeaderBoard board, GP_GamesStatusCodes response) : base(response) { Leaderboard = board; }
 }
 
 public class GooglePlayConnectionResult

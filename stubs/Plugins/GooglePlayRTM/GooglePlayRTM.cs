@@ -16,7 +16,6 @@ public class GooglePlayRTM : Singleton<GooglePlayRTM>
 
     public GP_RTM_Room currentRoom = new GP_RTM_Room();
     Dictionary<string, GP_Invite> invitations = new Dictionary<string, GP_Invite>();
-    bool isConnectPending;
     static int roomCount;
     static int inviteCount;
 
@@ -49,7 +48,6 @@ public class GooglePlayRTM : Singleton<GooglePlayRTM>
     {
         Debug.Log("GooglePlayRTM: leave room " + currentRoom.id);
         currentRoom = new GP_RTM_Room();
-        isConnectPending = false;
     }
 
     public void SendDataToAll(byte[] data, GP_RTM_PackageType sendType)
@@ -64,7 +62,8 @@ public class GooglePlayRTM : Singleton<GooglePlayRTM>
         currentRoom.id = roomId;
         currentRoom.status = GP_RTM_RoomStatus.ROOM_STATUS_CONNECTING;
         AddParticipant(ParticipantId(me.playerId), me.playerId, me.name);
-        isConnectPending = true;
+        GP_RTM_Room room = currentRoom;
+        this.Later(() => { if (currentRoom == room) Connect(); });
     }
 
     GP_Participant AddParticipant(string id, string playerId, string name)
@@ -78,11 +77,8 @@ public class GooglePlayRTM : Singleton<GooglePlayRTM>
         return p;
     }
 
-    void Update()
+    void Connect()
     {
-        if (!isConnectPending)
-            return;
-        isConnectPending = false;
         currentRoom.status = GP_RTM_RoomStatus.ROOM_STATUS_ACTIVE;
         List<string> names = new List<string>();
         foreach (GP_Participant p in currentRoom.participants)

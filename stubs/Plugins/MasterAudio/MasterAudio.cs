@@ -5,13 +5,11 @@ namespace DarkTonic.MasterAudio
 {
     public class MasterAudio : MonoBehaviour
     {
-        static bool playlistsMuted, mixerMuted;
-
-        public static string PlaylistName { get; private set; }
-        public static bool PlaylistPlaying { get; private set; }
+        static bool playlistsMuted, mixerMuted, playlistPlaying;
+        static string currentPlaylist;
 
         // Test hook: the state of a fresh process.
-        public static void TestReset() { playlistsMuted = mixerMuted = PlaylistPlaying = false; PlaylistName = null; }
+        public static void TestReset() { playlistsMuted = mixerMuted = playlistPlaying = false; currentPlaylist = null; }
 
         public static bool PlaylistsMuted
         {
@@ -21,7 +19,7 @@ namespace DarkTonic.MasterAudio
                 if (playlistsMuted == value) return;
                 playlistsMuted = value;
                 Debug.Log("MasterAudio: playlists " + (value ? "muted" : "unmuted"));
-                if (!value && PlaylistPlaying) Debug.Log("MasterAudio: playlist " + PlaylistName);
+                if (!value && playlistPlaying) Debug.Log("MasterAudio: playlist " + currentPlaylist);
             }
         }
 
@@ -45,16 +43,16 @@ namespace DarkTonic.MasterAudio
 
         public static void ChangePlaylistByName(string playlistName, bool playFirstClip = true)
         {
-            PlaylistName = playlistName;
-            PlaylistPlaying = playFirstClip;
+            currentPlaylist = playlistName;
+            playlistPlaying = playFirstClip;
             if (playFirstClip && !playlistsMuted) Debug.Log("MasterAudio: playlist " + playlistName);
         }
 
-        public static void PausePlaylist() { PlaylistPlaying = false; Debug.Log("MasterAudio: pause playlist"); }
+        public static void PausePlaylist() { playlistPlaying = false; Debug.Log("MasterAudio: pause playlist"); }
 
         public static void UnpausePlaylist()
         {
-            PlaylistPlaying = PlaylistName != null;
+            playlistPlaying = currentPlaylist != null;
             Debug.Log("MasterAudio: unpause playlist" + (playlistsMuted ? " (muted)" : ""));
         }
 

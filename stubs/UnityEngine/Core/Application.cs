@@ -6,16 +6,18 @@ namespace UnityEngine
 {
     public static class Application
     {
-        public static void LoadLevel(string name)
+        static bool Known(string name)
         {
-            if (!Host.scenes.ContainsKey(name)) { Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings."); return; }
-            Host.pendingLevel = name;
+            if (Host.scenes.ContainsKey(name)) return true;
+            Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
+            return false;
         }
+        public static void LoadLevel(string name) { if (Known(name)) Host.pendingLevel = name; }
         public static AsyncOperation LoadLevelAdditiveAsync(string name)
         {
-            if (!Host.scenes.ContainsKey(name)) { Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings."); return null; }
+            if (!Known(name)) return null;
             var op = new AsyncOperation();
-            Host.pendingLoads.Add(Tuple.Create(name, op, true));
+            Host.pendingLoads.Add((name, op));
             return op;
         }
 

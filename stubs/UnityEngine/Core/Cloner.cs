@@ -13,10 +13,9 @@ namespace UnityEngine
         static readonly Assembly engine = typeof(Object).Assembly;
         static readonly MethodInfo memberwise = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
-        internal static Object Clone(Object original, Transform parent, Vector3? pos, Quaternion? rot)
+        internal static Object Clone(Object original, Vector3? pos, Quaternion? rot)
         {
-            var src = original as GameObject ?? (original as Component)?.gameObject;
-            if (src == null) return original.CloneShallow();
+            var src = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
             GameObject root;
             Engine.suspend++;
@@ -27,7 +26,6 @@ namespace UnityEngine
                 foreach (var p in new List<KeyValuePair<Object, Object>>(map))
                     if (p.Key is Component c && !(c is Transform)) CopyFields(c, p.Value, c.GetType(), map, 0);
                 if (src.transform.m_parent != null) { root.transform.localPosition = src.transform.position; root.transform.localRotation = src.transform.rotation; }
-                if (parent != null) root.transform.SetParentRaw(parent);
                 if (pos.HasValue) { root.transform.position = pos.Value; root.transform.rotation = rot.Value; }
             }
             finally { Engine.suspend--; }

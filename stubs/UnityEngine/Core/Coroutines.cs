@@ -8,11 +8,7 @@ namespace UnityEngine
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public class AsyncOperation : YieldInstruction
-    {
-        internal bool done;
-        public bool isDone { get { return done; } }
-    }
+    public class AsyncOperation : YieldInstruction { internal bool done; }
 
     public sealed class Coroutine : YieldInstruction
     {
@@ -87,7 +83,7 @@ namespace UnityEngine
             foreach (var c in all.ToArray())
             {
                 if (c.done || c.waitCo != null || c.eof != endOfFrame) continue;
-                if (!endOfFrame && (Time.frameCount < c.readyFrame || (c.until >= 0 && Time.timeD < c.until - 1e-6) || (c.op != null && !c.op.isDone))) continue;
+                if (!endOfFrame && (Time.frameCount < c.readyFrame || (c.until >= 0 && Time.timeD < c.until - 1e-6) || (c.op != null && !c.op.done))) continue;
                 c.Resume();
             }
         }

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -24,7 +23,6 @@ namespace UnityEngine
             Host.Exceptions.Add(e);
             Console.Error.WriteLine(e);
             Debug.LogError(e.GetType().Name + ": " + e.Message);
-            if (Host.RethrowExceptions) ExceptionDispatchInfo.Capture(e).Throw();
         }
 
         internal static void Register(Component c)
@@ -97,7 +95,7 @@ namespace UnityEngine
                 Kill(c);
                 c.m_gameObject.components.Remove(c);
             }
-            else o.OnDestroyObject();
+            else o.destroyed = true;
         }
 
         static void Disable(Component c)

@@ -11,7 +11,7 @@ namespace UnityEngine
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly List<string> sceneOrder = new List<string>();
         internal static string pendingLevel;
-        internal static readonly List<Tuple<string, AsyncOperation, bool>> pendingLoads = new List<Tuple<string, AsyncOperation, bool>>();
+        internal static readonly List<(string name, AsyncOperation op)> pendingLoads = new List<(string name, AsyncOperation op)>();
         static bool quitSent;
 
         public static readonly List<string> LoadedScenes = new List<string>();
@@ -20,7 +20,6 @@ namespace UnityEngine
         public static SystemLanguage SystemLanguage = SystemLanguage.English;
         public static event Action EditorUpdate;
         public static readonly List<Exception> Exceptions = new List<Exception>();
-        public static bool RethrowExceptions;
 
         public static IEnumerable<GameObject> RootObjects { get { return Engine.objects.Where(g => !g.destroyed && g.transform.m_parent == null && !g.isTemplate).ToList(); } }
 
@@ -64,9 +63,7 @@ namespace UnityEngine
         public static void Step()
         {
             Time.frameCount++;
-            Time.dt = FrameTime;
             Time.timeD += FrameTime * Time.timeScale;
-            Time.unscaledD += FrameTime;
             Time.realD += FrameTime;
             Input.BeginFrame();
             Engine.RunStarts();
@@ -84,7 +81,7 @@ namespace UnityEngine
             Sched.StepCoroutines(true);
             Engine.ProcessDestroyQueue();
             if (pendingLevel != null) { var n = pendingLevel; pendingLevel = null; LoadScene(n, false); }
-            foreach (var l in pendingLoads.ToArray()) { pendingLoads.Remove(l); LoadScene(l.Item1, l.Item3); l.Item2.done = true; }
+            foreach (var l in pendingLoads.ToArray()) { pendingLoads.Remove(l); LoadScene(l.name, true); l.op.done = true; }
             if (QuitRequested && !quitSent) { quitSent = true; Engine.Send("OnApplicationQuit", null); }
             EditorUpdate?.Invoke();
         }

@@ -8,7 +8,7 @@ namespace UnityEngine
     public class Object
     {
         static int lastId;
-        int id = ++lastId;
+        readonly int id = ++lastId;
         internal bool destroyed;
         internal string m_name = "";
 
@@ -41,17 +41,8 @@ namespace UnityEngine
         public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
         public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
-        internal virtual void OnDestroyObject() { destroyed = true; }
-        internal Object CloneShallow()
-        {
-            var c = (Object)MemberwiseClone();
-            c.id = ++lastId;
-            c.m_name = m_name + "(Clone)";
-            return c;
-        }
-
-        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null, null); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone(original, null, position, rotation); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone(original, position, rotation); }
 
         public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }

@@ -28,7 +28,7 @@ namespace UnityEngine
     {
         public bool isKinematic;
         public bool useGravity = true;
-        public Vector3 velocity = Vector3.zero;
+        internal Vector3 velocity = Vector3.zero;
     }
 
     public class Rigidbody2D : Component
@@ -64,18 +64,17 @@ namespace UnityEngine
                     if (i != j && (j > i || !live[j].isTrigger) && live[i].gameObject != live[j].gameObject && boxes[i].Intersects(boxes[j]))
                         now.Add(Key(live[i], live[j]));
             }
-            foreach (var p in now) if (!touching.Contains(p)) Pair(p, "OnTriggerEnter");
-            foreach (var p in touching) if (!now.Contains(p)) Pair(p, "OnTriggerExit");
+            foreach (var p in now) if (!touching.Contains(p)) Enter(p);
             touching.Clear();
             touching.UnionWith(now);
         }
 
         static (Collider, Collider) Key(Collider a, Collider b) { return a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a); }
 
-        static void Pair((Collider, Collider) p, string msg)
+        static void Enter((Collider, Collider) p)
         {
-            if (!p.Item1.destroyed && p.Item1.gameObject.activeInHierarchy) Engine.Send(p.Item1.gameObject, msg, p.Item2);
-            if (!p.Item2.destroyed && p.Item2.gameObject.activeInHierarchy) Engine.Send(p.Item2.gameObject, msg, p.Item1);
+            if (!p.Item1.destroyed) Engine.Send(p.Item1.gameObject, "OnTriggerEnter", p.Item2);
+            if (!p.Item2.destroyed) Engine.Send(p.Item2.gameObject, "OnTriggerEnter", p.Item1);
         }
     }
 }

@@ -5,15 +5,14 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static double timeD, unscaledD, realD;
-        internal static float dt = 1f / 60f;
+        internal static double timeD, realD;
         public static float time { get { return (float)timeD; } }
-        public static float deltaTime { get { return dt * timeScale; } }
-        public static float unscaledDeltaTime { get { return dt; } }
+        public static float deltaTime { get { return Host.FrameTime * timeScale; } }
+        public static float unscaledDeltaTime { get { return Host.FrameTime; } }
         public static float timeScale = 1f;
         public static float realtimeSinceStartup { get { return (float)realD; } }
         public static int frameCount { get; internal set; }
-        internal static void Reset() { timeD = unscaledD = realD = 0; dt = 1f / 60f; timeScale = 1f; frameCount = 0; }
+        internal static void Reset() { timeD = realD = 0; timeScale = 1f; frameCount = 0; }
     }
 
     public static class Input

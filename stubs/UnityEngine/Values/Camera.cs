@@ -1,5 +1,5 @@
 // Stand-in for the game engine (UnityEngine): Camera projections (perspective and orthographic) and Screen.
-using System.Collections.Generic;
+using System;
 
 namespace UnityEngine
 {
@@ -8,17 +8,12 @@ namespace UnityEngine
         public bool orthographic;
         public float orthographicSize = 5f;
         public float fieldOfView = 60f;
-        public Rect rect = new Rect(0, 0, 1, 1);
-        [SerializeField] float fixedAspect;
 
-        // enabled cameras of active objects in the loaded scenes
-        static List<Camera> Live() => new List<Camera>(FindObjectsOfType<Camera>()).FindAll(c => c.enabled);
-        public static Camera main => Live().Find(c => c.gameObject.tag == "MainCamera");
+        // the first enabled camera tagged MainCamera among active objects of the loaded scenes
+        public static Camera main => Array.Find(FindObjectsOfType<Camera>(), c => c.enabled && c.gameObject.tag == "MainCamera");
 
-        public float aspect { get { return fixedAspect > 0 ? fixedAspect : pixelWidth / (float)pixelHeight; } set { fixedAspect = value; } }
-        public int pixelWidth => Mathf.RoundToInt(Screen.width * rect.width);
-        public int pixelHeight => Mathf.RoundToInt(Screen.height * rect.height);
-        public Rect pixelRect => new Rect(rect.x * Screen.width, rect.y * Screen.height, pixelWidth, pixelHeight);
+        // every camera covers the whole screen
+        float aspect => Screen.width / (float)Screen.height;
 
         // half height of the view at distance d along forward
         float HalfHeight(float d) => orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * d;
@@ -36,8 +31,7 @@ namespace UnityEngine
             var l = new Vector3((v.x - 0.5f) * 2f * h * aspect, (v.y - 0.5f) * 2f * h, v.z);
             return transform.position + transform.rotation * l;
         }
-        public Vector3 ScreenToViewportPoint(Vector3 s) { var r = pixelRect; return new Vector3((s.x - r.x) / r.width, (s.y - r.y) / r.height, s.z); }
-        public Vector3 ScreenToWorldPoint(Vector3 s) => ViewportToWorldPoint(ScreenToViewportPoint(s));
+        public Vector3 ScreenToWorldPoint(Vector3 s) => ViewportToWorldPoint(new Vector3(s.x / Screen.width, s.y / Screen.height, s.z));
     }
 
     public static class Screen

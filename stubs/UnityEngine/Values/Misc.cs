@@ -1,4 +1,4 @@
-// Stand-in for the game engine (UnityEngine): Debug log, Resources loading from the Resources folder, TextAsset and the script attributes.
+// Stand-in for the game engine (UnityEngine): Debug log, Resources loading text from the Resources folder, TextAsset and the script attributes.
 using System;
 using System.IO;
 
@@ -29,30 +29,11 @@ namespace UnityEngine
 
     public static class Resources
     {
-        static readonly string[] textExts = { ".txt", ".bytes", ".csv", ".json", ".xml", ".html", ".htm", ".yaml", ".fnt" };
-        public static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
-
-        static TextAsset LoadText(string path)
+        // text assets only (the .txt files of the Resources folder next to the program)
+        public static T Load<T>(string path) where T : Object
         {
-            foreach (var ext in textExts)
-            {
-                var f = Path.Combine(Root, path + ext);
-                if (File.Exists(f)) return new TextAsset(File.ReadAllBytes(f), Path.GetFileName(path));
-            }
-            return null;
-        }
-        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
-        // text files give TextAssets; textures and other assets give a blank placeholder with the asset's name; prefabs can't be loaded
-        public static Object Load(string path, Type type)
-        {
-            if (type.IsAssignableFrom(typeof(TextAsset))) return LoadText(path);
-            var n = Path.GetFileName(path);
-            if (typeof(Texture).IsAssignableFrom(type) && type.IsAssignableFrom(typeof(Texture2D))) return new Texture2D(4, 4) { name = n };
-            if (type == typeof(Material)) return new Material(Shader.Find("Standard")) { name = n };
-            if (typeof(Component).IsAssignableFrom(type) || typeof(GameObject).IsAssignableFrom(type) || type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null) return null;
-            var o = (Object)Activator.CreateInstance(type);
-            o.name = n;
-            return o;
+            var f = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
+            return File.Exists(f) ? new TextAsset(File.ReadAllBytes(f), Path.GetFileName(path)) as T : null;
         }
     }
 

@@ -16,20 +16,12 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        Dictionary<string, object> props = new Dictionary<string, object>();
         int queue = -1;
         public Shader shader;
+        public Vector2 mainTextureOffset { get; set; }
         public Material(Shader shader) { this.shader = shader; name = ""; }
-        public Material(Material source)
-        {
-            shader = source.shader; queue = source.queue; name = source.name;
-            props = new Dictionary<string, object>(source.props);
-        }
+        public Material(Material source) { shader = source.shader; queue = source.queue; mainTextureOffset = source.mainTextureOffset; name = source.name; }
         public int renderQueue { get { return queue >= 0 ? queue : shader != null ? shader.renderQueue : 2000; } set { queue = value; } }
-        T Get<T>(string key, T def) => props.TryGetValue(key, out var v) ? (T)v : def;
-        public void SetTextureOffset(string n, Vector2 v) => props[n + "_ST_Offset"] = v;
-        public Vector2 GetTextureOffset(string n) => Get(n + "_ST_Offset", Vector2.zero);
-        public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
     }
 
     public class Texture : Object
@@ -48,33 +40,21 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        [SerializeField] Material[] m_Materials = new Material[0];
-        int instOwner; // instance id of the renderer whose own copies m_Materials holds (a clone shares them until it asks for its own)
-        bool instanced { get { return instOwner == GetInstanceID(); } set { instOwner = value ? GetInstanceID() : 0; } }
-        public Material sharedMaterial
-        {
-            get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
-            set { if (m_Materials.Length == 0) m_Materials = new Material[1]; else m_Materials = (Material[])m_Materials.Clone(); m_Materials[0] = value; instanced = false; }
-        }
-        // like the engine: the first access gives this renderer its own copies of its materials
-        public Material[] materials
+        [SerializeField] Material m_Material;
+        int instOwner; // instance id of the renderer whose own copy m_Material is (a clone shares it until it asks for its own)
+        public Material sharedMaterial { get { return m_Material; } set { m_Material = value; instOwner = 0; } }
+        // like the engine: the first access gives this renderer its own copy of its material
+        public Material material
         {
             get
             {
-                if (!instanced)
+                if (instOwner != GetInstanceID())
                 {
-                    var m = new Material[m_Materials.Length];
-                    for (int i = 0; i < m.Length; i++) if (m_Materials[i] != null) m[i] = new Material(m_Materials[i]) { name = m_Materials[i].name + " (Instance)" };
-                    m_Materials = m; instanced = true;
+                    m_Material = m_Material == null ? new Material(Shader.Find("Standard")) : new Material(m_Material) { name = m_Material.name + " (Instance)" };
+                    instOwner = GetInstanceID();
                 }
-                return (Material[])m_Materials.Clone();
+                return m_Material;
             }
-            set { m_Materials = (Material[])value.Clone(); instanced = true; }
-        }
-        public Material material
-        {
-            get { if (m_Materials.Length == 0) { m_Materials = new[] { new Material(Shader.Find("Standard")) }; instanced = true; } return materials[0]; }
-            set { sharedMaterial = value; instanced = true; }
         }
     }
     public class MeshRenderer : Renderer { }
