@@ -10,8 +10,6 @@ public static partial class Commands
 
     static float F(string s) { return float.Parse(s, Inv); }
 
-    static partial void RunMore(string cmd, string[] a, string rest, ref bool handled);
-
     public static void Run(string line)
     {
         string[] a = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
@@ -36,16 +34,14 @@ public static partial class Commands
             case "mouse": Host.MousePosition = new Vector3(F(a[1]), F(a[2]), 0); return;
             case "scroll": Host.SetAxis("Mouse ScrollWheel", F(a[1])); return;
             case "select":
-                if ((go = Find(a[1])) != null) go.GetComponent<UIPopupList>().value = rest.Substring(a[1].Length).Trim();
+                if ((go = Find(string.Join(" ", a, 1, a.Length - 2))) != null) go.GetComponent<UIPopupList>().value = a[a.Length - 1];
                 return;
             case "show":
                 if (a.Length > 1) { if ((go = Find(rest)) != null) Show(go.transform, Path(go.transform)); }
                 else foreach (GameObject r in Host.RootObjects) if (r.activeSelf) Show(r.transform, r.name);
                 return;
         }
-        bool handled = false;
-        RunMore(a[0], a, rest, ref handled);
-        if (!handled) Console.WriteLine("unknown command " + a[0]);
+        if (!RunMore(a)) Console.WriteLine("unknown command " + a[0]);
     }
 
     public static GameObject Find(string name)

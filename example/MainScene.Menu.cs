@@ -5,7 +5,7 @@ using static Scenes;
 
 public static partial class MainScene
 {
-    static partial void BuildMenuExtras()
+    static void BuildMenuExtras()
     {
         Add<MyLeaderBoardManager>(Obj("MyLeaderBoardManager")).leaderboardId = "leaderboard_single";
 

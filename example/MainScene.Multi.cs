@@ -6,7 +6,7 @@ using static Scenes;
 
 public static partial class MainScene
 {
-    static partial void BuildMulti()
+    static void BuildMulti()
     {
         // A participant's card, spawned from pool Default into the menu's grid.
         GameObject card = Host.NewPrefab("ParticipantCard");
@@ -30,10 +30,7 @@ public static partial class MainScene
         GameObject other = Host.NewPrefab("OtherPlayer");
         OtherPlayerController oc = Add<OtherPlayerController>(other);
         oc.ownTrans = other.transform;
-        oc.moveXZTween = World(TPos(other, Zero, Zero, 0.15f));
-        GameObject body = Obj("Body", other);
-        oc.moveYTween = World(TPos(body, V3(0, 0.5f, 0), Zero, 0.15f));
-        body.transform.localPosition = Zero;
+        Hop(other, 0.15f, out oc.moveXZTween, out oc.moveYTween);
         GameObject follow = Host.NewPrefab("FollowLbl");
         OtherPlayerFollowLbl fl = Add<OtherPlayerFollowLbl>(follow);
         fl.camConstrain = Add<WorldTo2DCameraConstraint>(follow);

@@ -5,7 +5,7 @@ using static Scenes;
 
 public static partial class MainScene
 {
-    static partial void BuildOptions()
+    static void BuildOptions()
     {
         options.rateUrl = "market://details?id=game.hop";
         Add<UILocalize>(Label("RateLbl", optionWindow.transform.Find("RateBtn").gameObject, "", 0, -60).gameObject).key = "pleaseRate";

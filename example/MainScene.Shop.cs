@@ -5,7 +5,7 @@ using static Scenes;
 
 public static partial class MainScene
 {
-    static partial void BuildShop()
+    static void BuildShop()
     {
         Add<UIPanel>(shopScrollView).clipping = UIDrawCall.Clipping.SoftClip;
         Add<UIScrollView>(shopScrollView).movement = UIScrollView.Movement.Horizontal;

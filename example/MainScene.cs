@@ -8,11 +8,10 @@ using static Scenes;
 
 public static partial class MainScene
 {
-    // What the other parts of the scene (MainScene.*.cs) hang their objects on.
-    public static GameObject uiRoot, menuUI, playUI, hud, shopWindow, shopScrollView, optionWindow, multiMenu;
+    // What the scene's build methods (here and in MainScene.*.cs) share.
+    public static GameObject uiRoot, menuUI, playUI, shopScrollView, optionWindow, multiMenu;
     public static Camera mainCam, uiCam;
-    public static SpawnPool defaultPool, effectsPool, tilePool;
-    public static UIManager ui;
+    public static SpawnPool defaultPool, tilePool;
     public static MyCharacterController hero;
     public static GroundTileManager tiles;
     public static PlayerShopManager shop;
@@ -20,35 +19,24 @@ public static partial class MainScene
     public static MyOptionWindowManager options;
     public static Transform humanDeathEffect;
 
-    static partial void BuildShop();
-    static partial void BuildOptions();
-    static partial void BuildMenuExtras();
-    static partial void BuildMulti();
-    static partial void BuildMore();
-
     static readonly Vector3 Zero = Vector3.zero, One = Vector3.one, Small = new Vector3(0.01f, 0.01f, 0.01f);
 
     public static void Build()
     {
-        SaveConfig sc = Add<SaveConfig>(Obj("SaveConfig"));
-        sc.fileName = "GameData.txt";
-        sc.param2 = "?tag=";
-        sc.param = "&password=";
-        sc.pass = "scene-pass";
+        Saves();
         Add<MySoundManager>(Obj("MySoundManager"));
         Add<MyTagManager>(Obj("MyTagManager"));
         Add<BackKeyManager>(Obj("BackKeyManager")).backstepHoldTime = 0.3f;
 
         defaultPool = Pool("Default");
-        effectsPool = Pool("Effects");
+        Pool("Effects");
         tilePool = Pool("Tile");
         humanDeathEffect = Effect("HumanDeathEffect");
 
         BuildCameras(out SmoothTransformConstraint camSTC, out TweenRotation camTurn, out MyCameraTweenSet camTweenSet);
 
         uiRoot = UIRootWithCamera(out uiCam);
-        hud = Obj("HUD", uiRoot);
-        Add<HUDRoot>(hud);
+        Add<HUDRoot>(Obj("HUD", uiRoot));
         menuUI = Obj("MenuUI", uiRoot);
         playUI = Obj("PlayUI", uiRoot);
 
@@ -145,7 +133,7 @@ public static partial class MainScene
 
         // Character shop: the window, the menu icon and the characters (the items are MainScene.Shop.cs).
         shop = Add<PlayerShopManager>(Obj("PlayerShopManager"));
-        shopWindow = Obj("ShopWindow", uiRoot);
+        GameObject shopWindow = Obj("ShopWindow", uiRoot);
         shop.shopWindowRoot = shopWindow;
         shop.shopWindowTweener = TScale(shopWindow, Small, One, 0.25f, shop.TweenFinish);
         shopScrollView = Off(Obj("ScrollView", shopWindow));
@@ -174,15 +162,10 @@ public static partial class MainScene
         result.gotoMenuBtn = Button("ToMenuBtn", result.windowRoot, -150, -250, result.GoToMenuBtn).transform;
         result.ReloadBtn = Button("ContinueBtn", result.windowRoot, 150, -250, result.ReStartBtn).transform;
         result.nextLevelBtn = Button("NextBtn", result.windowRoot, 150, -400, result.NextBtn).transform;
-        MyTimeBar timeBar = Add<MyTimeBar>(Obj("ContinueTimeBar", result.windowRoot, 0, 50));
-        timeBar.timeBar = Add<UIProgressBar>(timeBar.gameObject);
-        timeBar.progressBarForeground = Sprite("Foreground", timeBar.gameObject, "bar");
-        timeBar.progressBarForeground.width = 400;
-        timeBar.timeLbl = Label("TimeLbl", timeBar.gameObject, "7", 0, 60);
-        timeBar.timeLblTween = TScale(timeBar.timeLbl.gameObject, V3(1.3f, 1.3f, 1), One, 0.3f);
+        MyTimeBar timeBar = TimeBar("ContinueTimeBar", result.windowRoot, 0, 50, "7");
 
         // UIManager: the menu and play groups, labels, the touch guide and the tap panel.
-        ui = Add<UIManager>(Obj("UIManager"));
+        UIManager ui = Add<UIManager>(Obj("UIManager"));
         ui.uiCam = uiCam;
         ui.gamCam = mainCam;
         ui.mgManager = multi;
@@ -238,21 +221,6 @@ public static partial class MainScene
         BuildOptions();
         BuildMenuExtras();
         BuildMulti();
-        BuildMore();
-    }
-
-    static SpawnPool Pool(string name)
-    {
-        SpawnPool p = Add<SpawnPool>(Obj(name == "Tile" ? "TilePool" : name + "Pool"));
-        p.poolName = name;
-        return p;
-    }
-
-    static Transform Effect(string name)
-    {
-        GameObject p = Host.NewPrefab(name);
-        Sprite("Particles", p, name);
-        return p.transform;
     }
 
     static AchievementManager.ArchievementData Achievement(int target, string id)
@@ -290,6 +258,16 @@ public static partial class MainScene
 
     static T World<T>(T t) where T : UITweener { t.ignoreTimeScale = false; return t; }
 
+    // A hopper (the hero, an enemy, another player): the step on x and z on the object, the jump on its Body.
+    static GameObject Hop(GameObject go, float time, out TweenPosition xz, out TweenPosition y, EventDelegate.Callback done = null)
+    {
+        xz = World(TPos(go, Zero, Zero, time, done));
+        GameObject body = Obj("Body", go);
+        y = World(TPos(body, V3(0, 0.5f, 0), Zero, time));
+        body.transform.localPosition = Zero;
+        return body;
+    }
+
     static void BuildCameras(out SmoothTransformConstraint camSTC, out TweenRotation camTurn, out MyCameraTweenSet set)
     {
         GameObject follow = Obj("CameraFollow");
@@ -314,10 +292,7 @@ public static partial class MainScene
         GameObject go = Obj("Hero");
         hero = Add<MyCharacterController>(go);
         hero.ownTrans = go.transform;
-        hero.moveXZTween = World(TPos(go, Zero, Zero, 0.15f, hero.MoveTweenFinish));
-        GameObject body = Obj("Body", go);
-        hero.moveYTween = World(TPos(body, V3(0, 0.5f, 0), Zero, 0.15f));
-        body.transform.localPosition = Zero;
+        GameObject body = Hop(go, 0.15f, out hero.moveXZTween, out hero.moveYTween, hero.MoveTweenFinish);
         hero.characterSpawnPos = Obj("CharacterPos", body).transform;
         hero.rig = Add<Rigidbody>(go);
         hero.rig.isKinematic = true;
@@ -395,11 +370,7 @@ public static partial class MainScene
         GameObject e = Host.NewPrefab("Enemy");
         EnemyCharacterController ec = Add<EnemyCharacterController>(e);
         ec.ownTrans = e.transform;
-        ec.moveXZTween = World(TPos(e, Zero, Zero, 0.3f));
-        GameObject body = Obj("Body", e);
-        ec.moveYTween = World(TPos(body, V3(0, 0.5f, 0), Zero, 0.3f));
-        body.transform.localPosition = Zero;
-        ec.ani = Add<Animator>(body);
+        ec.ani = Add<Animator>(Hop(e, 0.3f, out ec.moveXZTween, out ec.moveYTween));
         c = Add<BoxCollider>(e);
         c.isTrigger = true;
         tiles.enemyPrefs = new[] { e.transform };

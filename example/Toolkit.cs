@@ -6,17 +6,11 @@ using Swing.Editor;
 using UnityEngine;
 using static Scenes;
 
-public static partial class Scenes
-{
-    static partial void RegisterMore() { Host.RegisterScene("Toolkit", ToolkitScene.Build); }
-}
-
 public static class ToolkitScene
 {
     public static void Build()
     {
-        SpawnPool pool = Add<SpawnPool>(Obj("EffectsPool"));
-        pool.poolName = "Effects";
+        SpawnPool pool = Pool("Effects");
         GameObject ui = UIRootWithCamera(), stage = Obj("Stage");
         int row = 0;
         GameObject B(string n, params EventDelegate.Callback[] h) { return Button(n, ui, 300, 600 - 40 * row++, h); }
@@ -144,9 +138,7 @@ public static class ToolkitScene
         sb.scoreLbl = Label("ScoreLbl", sb.gameObject, "0", 0, 40);
         sb.progressBarForeground = Sprite("ScoreFg", sb.gameObject, "bar", -200);
         sb.progressBarForeground.width = 400;
-        GameObject starEffect = Host.NewPrefab("StarEffect");
-        Sprite("Sparkle", starEffect, "sparkle");
-        sb.starEffectPrefab = starEffect.transform;
+        sb.starEffectPrefab = Effect("StarEffect");
         sb.useGoalScoreTween = true;
         sb.goalScoreStarTrans = new Transform[3];
         sb.goalScoreStarTweeners = new UITweener[3];
@@ -159,12 +151,7 @@ public static class ToolkitScene
         B("ScoreStartBtn", () => sb.SetInital(new[] { 100, 200, 400 }));
         B("ScoreBtn", () => sb.SetScore(300));
         B("StarBtn", () => sb.EffectStarActive(2));
-        MyTimeBar tb = Add<MyTimeBar>(Obj("TimeBar", ui, 0, -300));
-        tb.timeBar = Add<UIProgressBar>(tb.gameObject);
-        tb.progressBarForeground = Sprite("TimeFg", tb.gameObject, "bar");
-        tb.progressBarForeground.width = 400;
-        tb.timeLbl = Label("TimeLbl", tb.gameObject, "0", 0, 40);
-        tb.timeLblTween = TScale(tb.timeLbl.gameObject, V3(1.3f, 1.3f, 1), Vector3.one, 0.3f);
+        MyTimeBar tb = TimeBar("TimeBar", ui, 0, -300, "0");
         B("TimeBtn", () => tb.SetInital(true, 3f, MyTimeBar.BarDirection.Up), tb.StartTime);
 
         // 6. Resources flying between the buttons and their counters.
@@ -178,10 +165,8 @@ public static class ToolkitScene
         hintBtn = B("HintBtn", () => fly.FireHintResourceItem(hintBtn.transform, false, 1, () => Debug.Log("Toolkit: 1 hint landed")));
 
         // 7. Effects and helpers.
-        GameObject firework = Host.NewPrefab("Firework");
-        Sprite("Sparks", firework, "sparks");
         MyFireWorkEffect fw = Add<MyFireWorkEffect>(fireworks);
-        fw.firewEffect = firework;
+        fw.firewEffect = Effect("Firework").gameObject;
         fw.intervalMin = 1f;
         fw.intervalMax = 1.5f;
         fw.positionFactor = 1f;
@@ -206,11 +191,7 @@ public static class ToolkitScene
         Add<BoxCollider>(crate.gameObject);
         Add<BoxCollider>(ball.gameObject);
         B("DropBtn", () => pool.Spawn(crate, V3(10, 0, 0), Quaternion.identity), () => pool.Spawn(ball, V3(10.5f, 0, 0), Quaternion.identity));
-        SaveConfig sc = Add<SaveConfig>(Obj("SaveConfig"));
-        sc.fileName = "GameData.txt";
-        sc.param2 = "?tag=";
-        sc.param = "&password=";
-        sc.pass = "scene-pass";
+        SaveConfig sc = Saves();
         B("TagsBtn", () => Debug.Log("Toolkit: tags [" + string.Join(" ", sc.GetTags()) + "]"));
         B("CoinTagBtn", () => Debug.Log("Toolkit: tag coin " + (sc.ExistsTag("coin") ? "exists" : "missing")));
         GameObject del = B("DeleteSavesBtn");
