@@ -13,8 +13,7 @@ public static class Game
 {
     static StringWriter output = new StringWriter();
     static bool registered;
-
-    public static string DataDir { get; private set; }
+    static string dataDir;
 
     // A fresh process as far as the engine, the stand-in services and the save folder go.
     // keepSaves starts again on the same save folder, as a second launch does; language is the device's.
@@ -24,12 +23,12 @@ public static class Game
         Host.SystemLanguage = language;
         StubServices.Reset();
         ClearQuittingFlags();
-        if (!keepSaves || DataDir == null)
+        if (!keepSaves || dataDir == null)
         {
-            DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(DataDir);
+            dataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dataDir);
         }
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
         if (!registered) { Scenes.RegisterAll(); registered = true; }
         UnityEngine.Random.InitState(1);
         Capture(() => { Host.LoadScene(scene); Host.Run(seconds); });
@@ -39,6 +38,13 @@ public static class Game
     public static string Run(params string[] commands)
     {
         return Capture(() => { foreach (string c in commands) Commands.Run(c); });
+    }
+
+    // Play from the menu, past the touch guide when it shows.
+    public static string Play()
+    {
+        string log = Run("tap UI Root/MenuUI/PlayBtn", "wait 1");
+        return Active("UI Root/TouchGuide") ? log + Run("tap UI Root/TouchGuide", "wait 0.5") : log;
     }
 
     // Everything printed since the last Start.

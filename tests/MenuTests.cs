@@ -1,5 +1,5 @@
 // Issue 7, jobs 4-8: rankings and achievements, sharing and pages, the rate prompt, first-run tips, the level
-// button and the scenery.
+// button and the scenery (the texts floating over the hero are read by SingleRunTests).
 using UnityEngine;
 using Xunit;
 
@@ -8,10 +8,9 @@ public class MenuTests
     const string Menu = "UI Root/MenuUI/";
 
     // A run of n hops along the course (the side a player sees it go), then its end: the result window, and the menu.
-    static string Hop(int hops)
+    static string Run(int hops, bool toMenu = true)
     {
-        string log = Game.Run("tap " + Menu + "PlayBtn", "wait 1");
-        if (Game.Active("UI Root/TouchGuide")) log += Game.Run("tap UI Root/TouchGuide", "wait 0.5");
+        string log = Game.Play();
         GroundTileManager tiles = Object.FindObjectOfType<GroundTileManager>();
         Transform hero = Object.FindObjectOfType<MyCharacterController>().transform;
         for (int i = 0; i < hops; i++)
@@ -20,12 +19,7 @@ public class MenuTests
             GroundTile left = tiles.GetNextGroundTile(true, false, hero.position.x, hero.position.z);
             log += Game.Run("tap UI Root/TapPanel/" + (Safe(right) > Safe(left) ? "TapRight" : "TapLeft"), "wait 0.3");
         }
-        return log;
-    }
-
-    static string Run(int hops, bool toMenu = true)
-    {
-        string log = Hop(hops) + Game.Run("wait 7");
+        log += Game.Run("wait 7");
         Assert.True(Game.Active("UI Root/ResultWindow"));
         return toMenu ? log + Game.Run("tap UI Root/ResultWindow/ToMenuBtn", "wait 2") : log;
     }
@@ -121,7 +115,5 @@ public class MenuTests
         Assert.NotEqual(Game.Run(sea), Game.Run("wait 1", sea));
         Assert.Contains("_V_CW_Bend_X = -4", Game.Run("wait 32", bend));
         Assert.Contains("play sound ChangeCurve", Game.Log);
-        Hop(11);
-        Assert.Contains("HudText(Clone)/Text(Clone) label \"50\"", Game.Run("show UI Root/HUD"));
     }
 }

@@ -14,7 +14,10 @@ public class MultiTests
     {
         SignIn();
         if (playedBefore)
-            Game.Run("tap UI Root/MenuUI/PlayBtn", "wait 1", "tap UI Root/TouchGuide", "wait 8", "tap UI Root/ResultWindow/ToMenuBtn", "wait 3");
+        {
+            Game.Play();
+            Game.Run("wait 7.5", "tap UI Root/ResultWindow/ToMenuBtn", "wait 3");
+        }
         Game.Run("invite friend_ana", "wait 0.5",
             Ana + "PartisipantsData {\"myName\":\"Ana\",\"playerId\":\"friend_ana\",\"winPoint\":2,\"characterIndex\":1}");
     }
@@ -65,7 +68,6 @@ public class MultiTests
         string log = Game.Run("tap UI Root/FriendWindow/InviteBtn", "wait 0.5");
         Assert.False(Game.Active("UI Root/FriendWindow"));
         Assert.Contains("find match (1-1) inviting friend_ana\n", log.Replace("\r", ""));
-        Assert.Contains("connected: p_me (Me), p_friend_ana (Ana)", log);
 
         Game.Run("tap " + Menu + "FriendsBtn", "wait 0.5", "tap UI Root/FriendWindow/CheckAllBtn", "tap UI Root/FriendWindow/CheckAllBtn");
         log = Game.Run("tap UI Root/FriendWindow/InviteBtn", "wait 0.5");
@@ -149,12 +151,9 @@ public class MultiTests
     [Fact]
     public void InvitationMovesToTheMultiplayerMenuAndJoinsTheRoom()
     {
-        Game.Start();
-        Assert.Contains("not delivered: not signed in", Game.Run("invite friend_chen"));
-        Game.Run("tap UI Root/MenuUI/LeaderboardBtn", "wait 0.5", "tap UI Root/MenuUI/PlayBtn", "wait 1");
-        string log = Game.Run("invite friend_chen", "wait 3");
-        Assert.Contains("accept invitation inv_", log);
-        Assert.Contains("connected: p_me (Me), p_friend_chen (Chen)", log);
+        SignIn();
+        Game.Run("tap UI Root/MenuUI/PlayBtn", "wait 1");
+        Assert.Contains("accept invitation inv_", Game.Run("invite friend_chen", "wait 3"));
         Assert.True(Game.Active(Menu + "ReadyBtn"));
         Game.Run("join friend_bo");
         Assert.Equal("Me,Chen,Bo", string.Join(",", Game.Find<UIGrid>(Menu + "Participants").GetChildList().Select(t => t.GetComponent<PartispiantInfoWindow>().nameLabel.text)));

@@ -1,4 +1,5 @@
-// Issue 7, job 3: the options window, its sound switches, the language and the rate and account buttons.
+// Issue 7, job 3: the options window, its sound switches, the language and the rate and account buttons
+// (its version label is read by LaunchTests, its closing by Escape by PauseTests).
 using UnityEngine;
 using Xunit;
 
@@ -10,7 +11,6 @@ public class OptionsTests
     public void OptionsMuteChooseTheLanguageReachTheServicesAndSurviveARestart()
     {
         Game.Start(language: SystemLanguage.French);
-        Assert.Equal("ver 1", Game.Text("UI Root/MenuUI/VersionLbl"));
         Game.Run("tap UI Root/MenuUI/OptionBtn", "wait 0.5");
         Assert.Equal("Merci de nous noter", Game.Text(Win + "RateBtn/RateLbl"));
         Assert.Equal("French", Game.Text(Win + "LanguagePopup/Lbl"));
@@ -27,7 +27,7 @@ public class OptionsTests
 
         Game.Run("select LanguagePopup German", "wait 0.3");
         Assert.Equal("Bitte bewerte uns", Game.Text(Win + "RateBtn/RateLbl"));
-        Game.Run("key Escape", "wait 0.5");
+        Game.Run("tap " + Win + "OptionCloseBtn", "wait 0.5");
         Assert.False(Game.Active("UI Root/OptionWindow"));
 
         Game.Start(keepSaves: true);

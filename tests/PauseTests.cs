@@ -4,13 +4,12 @@ using Xunit;
 
 public class PauseTests
 {
-    const string Run = "tap UI Root/MenuUI/PlayBtn";
-
     [Fact]
     public void PauseStopsTimeAndResumeCountsDownRestartAndToMenuWork()
     {
         Game.Start();
-        Game.Run(Run, "wait 1", "tap UI Root/TouchGuide", "wait 0.5", "tap UI Root/PlayUI/PauseBtn", "wait 6");
+        Game.Play();
+        Game.Run("tap UI Root/PlayUI/PauseBtn", "wait 6");
         Assert.True(Game.Active("UI Root/PauseMenu"));
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(0f, Game.Find<UIProgressBar>("UI Root/PlayUI/SpecialBar/WaveBar").value);
@@ -49,7 +48,8 @@ public class PauseTests
         Assert.False(Game.Active("UI Root/QuitWindow"));
 
         // In a run it pauses, in the pause menu it resumes, and during the countdown it does nothing.
-        Game.Run(Run, "wait 1", "tap UI Root/TouchGuide", "wait 0.5", "key Escape", "wait 0.5");
+        Game.Play();
+        Game.Run("key Escape", "wait 0.5");
         Assert.True(Game.Active("UI Root/PauseMenu"));
         Game.Run("key Escape", "wait 0.5");
         Assert.False(Game.Active("UI Root/PauseMenu"));

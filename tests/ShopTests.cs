@@ -35,7 +35,7 @@ public class ShopTests
         Assert.StartsWith("Runner", icon.GetChild(0).name);
         Assert.StartsWith("Runner", hero.characterSpawnPos.GetChild(0).name);
         Assert.Equal("Unlit/Texture", Shader(hero.characterSpawnPos));
-        Game.Run("tap UI Root/MenuUI/PlayBtn", "wait 1", "tap UI Root/TouchGuide", "wait 0.5");
+        Game.Play();
         Assert.Equal("VacuumShaders/Curved World/Unlit", Shader(hero.characterSpawnPos));
 
         Game.Start(keepSaves: true);
@@ -68,8 +68,7 @@ public class ShopTests
         Game.Run("key Escape", "wait 0.5");
         for (int i = 0; i < 4; i++)
         {
-            Game.Run("tap UI Root/MenuUI/PlayBtn", "wait 1");
-            if (Game.Active("UI Root/TouchGuide")) Game.Run("tap UI Root/TouchGuide", "wait 0.5");
+            Game.Play();
             Game.Run("tap UI Root/PlayUI/PauseBtn", "wait 0.5", "tap UI Root/PauseMenu/ToMenuBtn", "wait 2");
         }
         Assert.DoesNotContain("ShowInterstitialAd", Game.Log);

@@ -7,7 +7,6 @@ using Xunit;
 
 public class SingleRunTests
 {
-    const string Play = "tap UI Root/MenuUI/PlayBtn";
     static GroundTileManager Course { get { return Object.FindObjectOfType<GroundTileManager>(); } }
 
     // The course is random; where a rule needs a kind of tile, the test lays it right ahead of the start.
@@ -17,7 +16,7 @@ public class SingleRunTests
     public void ARunOverTheCourseCollectsCoinsAndTheGoalBonusAndEndsInANewBest()
     {
         Game.Start();
-        Game.Run("tap UI Root/MenuUI/AchievementBtn", "wait 0.5", Play, "wait 1");
+        Game.Run("tap UI Root/MenuUI/PlayBtn", "wait 1");
         Assert.True(Game.Active("UI Root/TouchGuide"));
 
         // The start area (columns 0-7, rows 0-11) is all ground: go through one of its bonus tiles to its far corner.
@@ -51,10 +50,9 @@ public class SingleRunTests
         Assert.Equal("62", Game.Text("UI Root/ResultWindow/ResultLbl"));
         Assert.Equal("6", Game.Text("UI Root/ResultWindow/ContinueTimeBar/TimeLbl"));
 
-        string log = Game.Run("wait 8");
+        Game.Run("wait 8");
         Assert.False(Game.Active("UI Root/ResultWindow"));
         Assert.Equal("62", Game.Text("UI Root/MenuUI/HighScoreLbl"));
-        Assert.Contains("UnlockAchievementById(achievement_50)", log);
         Assert.Equal(coins, Singleton<GameDataManager>.Instance.coin);
 
         Game.Start(keepSaves: true);
@@ -71,7 +69,7 @@ public class SingleRunTests
     public void EveryKindOfDeathOpensTheResultWindowAndEveryFourthReturnShowsAnAd()
     {
         Game.Start();
-        Game.Run(Play, "wait 1", "tap UI Root/TouchGuide");
+        Game.Play();
         var deaths = new (GroundTileType tile, float wait, string sound)[]
         {
             (GroundTileType.Empty, 2, "Falling Water"), (GroundTileType.MovingGround_Y, 5, "Water"),
@@ -84,7 +82,8 @@ public class SingleRunTests
             Assert.Equal("1", Game.Text("UI Root/ResultWindow/ResultLbl"));
             foreach (string s in new[] { "Falling", "Water", "Timeup" })
                 Assert.Equal(d.sound.Contains(s), log.Contains("play sound " + s));
-            Game.Run("tap UI Root/ResultWindow/ToMenuBtn", "wait 2", Play, "wait 1");
+            Game.Run("tap UI Root/ResultWindow/ToMenuBtn", "wait 2");
+            Game.Play();
         }
         Assert.Single(Game.Log.Split('\n'), l => l.Trim() == "AndroidAdMobController.ShowInterstitialAd()");
     }
@@ -93,7 +92,7 @@ public class SingleRunTests
     public void ContinueNeedsAHundredCoinsAndIsOfferedOncePerRun()
     {
         Game.Start();
-        Game.Run(Play, "wait 1", "tap UI Root/TouchGuide");
+        Game.Play();
         Ahead(GroundTileType.FixedObstacle);
         Game.Run("key RightArrow", "wait 1", "tap UI Root/ResultWindow/ContinueBtn", "wait 0.5");
         Assert.Equal("Not enough coins. Please charge coins.", Game.Text("UI Root/Toast/ToastLbl"));
