@@ -194,12 +194,12 @@ public static partial class MainScene
         ui.multiMenuTween = TScale(multiMenu, Small, One, 0.25f, ui.OnFinishMultiModeMenu);
         Button("MultiCloseBtn", multiMenu, 250, 550, ui.CloseMultiModeMenuBtn);
 
-        // Pause: Restart starts the run again on a new course, the way Play does.
+        // Pause: resume with its countdown, restart, or back to the menu.
         MyPauseController pause = Add<MyPauseController>(Obj("MyPauseController"));
         pause.pauseBtn = new[] { Button("PauseBtn", playUI, 300, 580, pause.MenuPause) };
         pause.pauseMenuRoot = Off(Obj("PauseMenu", uiRoot));
         Button("ResumeBtn", pause.pauseMenuRoot, 0, 150, pause.ResuemBtn);
-        Button("RestartBtn", pause.pauseMenuRoot, 0, 0, pause.RestartGameBtn, tiles.ResetGame, ui.msBar.Reset, ui.StartSinglePlayBtn);
+        Button("RestartBtn", pause.pauseMenuRoot, 0, 0, pause.RestartGameBtn);
         Button("ToMenuBtn", pause.pauseMenuRoot, 0, -150, pause.GoToMenu);
         pause.resumCounterAnimation = Countdown("ResumeCounter", pause.MenuUnPause, "3", "2", "1");
         pause.useResumeCount = true;

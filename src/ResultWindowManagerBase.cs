@@ -23,7 +23,8 @@ public class ResultWindowManagerBase : WindowTweenManager {
 	}
 
 	protected override void OnOpenTweenFinish(){
-
+		// The back key closes the window, which means going to the menu until a button says otherwise.
+		curBtnAction = BtnAction.GoToMenu;
 	}
 
 	public void GoToMenuBtn(){

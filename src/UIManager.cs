@@ -212,6 +212,10 @@ public class UIManager : Singleton<UIManager> {
 
                 break;
             case PauseMenuAction.Restart:
+                // A new run on a new course, as Play from the menu starts one.
+                Inital();
+                gtManager.ResetGame();
+                Play();
                 break;
             default:
                 break;

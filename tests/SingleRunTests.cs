@@ -98,16 +98,32 @@ public class SingleRunTests
         Assert.Equal("Not enough coins. Please charge coins.", Game.Text("UI Root/Toast/ToastLbl"));
         Assert.True(Game.Active("UI Root/ResultWindow/ContinueBtn"));
 
-        Singleton<GameDataManager>.Instance.coin = 120;
+        Singleton<GameDataManager>.Instance.coin = 220;
         Game.Run("tap UI Root/ResultWindow/ContinueBtn", "wait 0.5", "key RightArrow", "wait 0.3");
         Assert.False(Game.Active("UI Root/ResultWindow"));
-        Assert.Equal("20", Game.Text("UI Root/CoinLbl"));
+        Assert.Equal("120", Game.Text("UI Root/CoinLbl"));
         Assert.Equal("2 / 0", Game.Text("UI Root/PlayUI/DistanceLbl"));
+
+        // A restart from the pause menu is a new run: its death offers the continue again.
+        Game.Run("tap UI Root/PlayUI/PauseBtn", "tap UI Root/PauseMenu/RestartBtn", "wait 1");
+        Ahead(GroundTileType.FixedObstacle);
+        Game.Run("key RightArrow", "wait 1");
+        Assert.True(Game.Active("UI Root/ResultWindow/ContinueTimeBar"));
+        Game.Run("tap UI Root/ResultWindow/ContinueBtn", "wait 0.5", "key RightArrow", "wait 0.3");
+        Assert.Equal("20", Game.Text("UI Root/CoinLbl"));
 
         // The next death goes to the menu without the offer.
         Game.Run("wait 7");
         Assert.False(Game.Active("UI Root/ResultWindow"));
         Assert.Equal("2", Game.Text("UI Root/MenuUI/LastScoreLbl"));
         Assert.False(Game.Active("UI Root/TapPanel"));
+
+        // On a later result window the back key goes to the menu; it is not the last run's continue.
+        Game.Play();
+        Ahead(GroundTileType.FixedObstacle);
+        Game.Run("key RightArrow", "wait 1", "key Escape", "wait 3");
+        Assert.False(Game.Active("UI Root/ResultWindow"));
+        Assert.False(Game.Active("UI Root/TapPanel"));
+        Assert.Equal("20", Game.Text("UI Root/CoinLbl"));
     }
 }
