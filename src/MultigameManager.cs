@@ -198,7 +198,7 @@ public class MultigameManager : Singleton<MultigameManager>
             if (gp.playerId == me.playerId)
             {
                 myInfo = pInfo;
-                pInfo.SetMyData(me, 0);
+                pInfo.SetMyData(me, Singleton<ScoreRankingManager>.Instance.GetHighScore(GameMode.MultiMode));
                 pInfo.GetData().partisipantId = gp.id;
                 pInfo.SetMyCharacterIndex(Singleton<PlayerShopManager>.Instance.selectedCharacterIndex);
             }
@@ -340,6 +340,10 @@ public class MultigameManager : Singleton<MultigameManager>
             if (lRank[i].ranking == 1)
             {
                 lRank[i].AddWindPoint(1);
+                if (lRank[i] == myInfo)
+                {
+                    Singleton<ScoreRankingManager>.Instance.SetHighScore(myInfo.winPoint);
+                }
             }
         }
 

@@ -146,6 +146,12 @@ public class MultiTests
         Game.Run(Ana + "PlayerDie {\"jumpDir\":3,\"isAlive\":false,\"distance\":0}");
         Assert.Contains("\"multigameprocessIndex\":3", Game.Run("tap UI Root/PlayUI/PauseBtn", "wait 0.5", "tap UI Root/PauseMenu/ToMenuBtn", "wait 3"));
         Assert.Equal(1, me.ranking);
+
+        // My win point is my multiplayer score: the menu and the board show it, and the next room's card starts from it.
+        Assert.Equal("1", Game.Text("UI Root/MenuUI/MultiScoreLbl"));
+        Assert.Contains("SubmitScoreById(leaderboard_multi, 1)", Game.Log);
+        Game.Run("invite friend_ana", "wait 0.5");
+        Assert.Equal("1", Card("Me").statusLabel.text);
     }
 
     [Fact]
