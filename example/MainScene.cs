@@ -396,6 +396,8 @@ public static partial class MainScene
             Skin(skins.gameObject, "DefaultSkin", "Cloud", "Island"),
             Skin(skins.gameObject, "WinterSkin", "SnowCloud", "Iceberg"),
         };
+        Add<SkinChangeBtn>(Button("DefaultSkinBtn", optionWindow, -120, -450)).skinType = SkinManager.SkinType.Default;
+        Add<SkinChangeBtn>(Button("WinterSkinBtn", optionWindow, 120, -450)).skinType = SkinManager.SkinType.Winter;
 
         GameObject curved = Obj("CurvedWorld");
         MyCurveTransientController bend = Add<MyCurveTransientController>(curved);

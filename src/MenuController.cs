@@ -152,8 +152,7 @@ public class MenuController : Singleton< MenuController>
 
         public void ReloadLevelScene()
         {
-                // No handler is subscribed here, so this fade neither loads nor destroys a level.
-                lScreen.FadeIn();
+                LoadLevelScene(curMiniGame);
         }
 
         // check google play game service connection

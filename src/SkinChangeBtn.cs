@@ -10,6 +10,8 @@ public class SkinChangeBtn : MonoBehaviour
 
     int activeStar;
 
+    public SkinManager.SkinType skinType;
+
     bool isStarted; 
 
     void Start()
@@ -24,6 +26,11 @@ public class SkinChangeBtn : MonoBehaviour
         if (!isStarted)
             return; 
 
+    }
+
+    void OnClick()
+    {
+        SkinManager.curSkintype = skinType;
     }
 
     public void SetPrice(int price)

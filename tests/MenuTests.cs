@@ -1,5 +1,6 @@
 // Issue 7, jobs 4-8: rankings and achievements, sharing and pages, the rate prompt, first-run tips, the level
 // button and the scenery (the texts floating over the hero are read by SingleRunTests).
+using SA.Common.Pattern;
 using UnityEngine;
 using Xunit;
 
@@ -115,5 +116,16 @@ public class MenuTests
         Assert.NotEqual(Game.Run(sea), Game.Run("wait 1", sea));
         Assert.Contains("_V_CW_Bend_X = -4", Game.Run("wait 32", bend));
         Assert.Contains("play sound ChangeCurve", Game.Log);
+
+        // The skin buttons swap the scenery.
+        scenery = Game.Run("tap " + Menu + "OptionBtn", "wait 0.5", "tap UI Root/OptionWindow/WinterSkinBtn", "show SkinBackgroundManager");
+        Assert.Contains("WinterSkin/Iceberg", scenery);
+        Assert.DoesNotContain("DefaultSkin/", scenery);
+        Assert.Contains("DefaultSkin/Island", Game.Run("tap UI Root/OptionWindow/DefaultSkinBtn", "show SkinBackgroundManager"));
+
+        // Reloading the current level covers and uncovers the screen the same way.
+        Singleton<MenuController>.Instance.ReloadLevelScene();
+        Assert.Contains("LoadingScreen sprite", Game.Run("wait 0.2", "show UI Root/LoadingScreen"));
+        Assert.Contains("no object", Game.Run("wait 1", "show UI Root/LoadingScreen"));
     }
 }
