@@ -25,9 +25,11 @@ public static partial class Commands
                 for (int i = 1; i < path.Length && v != null; i++)
                 {
                     FieldInfo f = v.GetType().GetField(path[i], all);
-                    v = f != null ? f.GetValue(v) : v.GetType().GetProperty(path[i], all).GetValue(v);
+                    PropertyInfo p = f == null ? v.GetType().GetProperty(path[i], all) : null;
+                    if (f == null && p == null) { Console.WriteLine("no member " + path[i]); return true; }
+                    v = f != null ? f.GetValue(v) : p.GetValue(v);
                 }
-                MethodInfo fmt = v == null ? null : v.GetType().GetMethod("ToString", new[] { typeof(string) });
+                MethodInfo fmt = v == null || v is Enum ? null : v.GetType().GetMethod("ToString", new[] { typeof(string) });
                 Console.WriteLine(a[a.Length - 1] + " = " + (fmt == null ? v ?? "null" : fmt.Invoke(v, new object[] { "0.###" })));
                 return true;
             // The other side of a multiplayer room. join PLAYERID: that player joins the current room.

@@ -39,10 +39,8 @@ public class MySoundManager : Singleton<MySoundManager>
         MasterAudio.UnpausePlaylist();
     }
 
-    /// <summary>
-    /// Effects are short one-shots played by name; none is left playing to stop.
-    /// </summary>
     public void StopMixer()
     {
+        MasterAudio.StopMixer();
     }
 }

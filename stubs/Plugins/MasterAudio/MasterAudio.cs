@@ -56,6 +56,8 @@ namespace DarkTonic.MasterAudio
             Debug.Log("MasterAudio: unpause playlist" + (playlistsMuted ? " (muted)" : ""));
         }
 
+        public static void StopMixer() { Debug.Log("MasterAudio: stop mixer"); }
+
         public static void FadePlaylistToVolume(float targetVolume, float fadeTime)
         {
             Debug.Log("MasterAudio: fade playlist to " + targetVolume + " over " + fadeTime + "s");
