@@ -4,14 +4,14 @@ using UnityEngine;
 
 namespace AnimationOrTween
 {
-    public enum Direction { Reverse = -1, Forward = 1 }
+    public enum Direction { Reverse, Forward }
 }
 
+// A tween moves its factor between 0 (from) and 1 (to) by the elapsed time over the duration, forward or
+// back. Its clock starts on the step after a (re)start, and the delay counts from there.
 public abstract class UITweener : MonoBehaviour
 {
     public enum Style { Once, Loop, PingPong }
-
-    static UITweener current;
 
     public Style style = Style.Once;
     public float delay;
@@ -19,86 +19,61 @@ public abstract class UITweener : MonoBehaviour
     public bool ignoreTimeScale = true;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
-    bool mStarted;
-    float mStartTime;
-    float mDuration;
-    float mAmountPerDelta = 1000f;
-    float mFactor;
+    float factor;
+    float sign = 1f;
+    bool restarted = true;
+    float runsFrom;
 
-    public float amountPerDelta
-    {
-        get
-        {
-            if (duration == 0f) return 1000f;
-            if (mDuration != duration)
-            {
-                mDuration = duration;
-                mAmountPerDelta = Mathf.Abs(1f / duration) * (mAmountPerDelta < 0f ? -1f : 1f);
-            }
-            return mAmountPerDelta;
-        }
-    }
+    // the factor's change per second: its sign is the direction
+    public float amountPerDelta { get { return sign / duration; } }
 
-    public float tweenFactor { get { return mFactor; } set { mFactor = NGUIMath.Clamp01(value); } }
+    public float tweenFactor { get { return factor; } set { factor = Mathf.Clamp01(value); } }
 
     public AnimationOrTween.Direction direction
     {
-        get { return amountPerDelta < 0f ? AnimationOrTween.Direction.Reverse : AnimationOrTween.Direction.Forward; }
+        get { return sign < 0f ? AnimationOrTween.Direction.Reverse : AnimationOrTween.Direction.Forward; }
     }
 
-    protected virtual void Start() { DoUpdate(); }
+    protected void Start() { Step(); }
 
-    protected void Update() { DoUpdate(); }
+    protected void Update() { Step(); }
 
-    void DoUpdate()
+    void Step()
     {
-        float delta = ignoreTimeScale ? RealTime.deltaTime : Time.deltaTime;
-        float time = ignoreTimeScale ? RealTime.time : Time.time;
-        if (!mStarted)
+        float now = ignoreTimeScale ? RealTime.time : Time.time;
+        float elapsed = ignoreTimeScale ? RealTime.deltaTime : Time.deltaTime;
+        if (restarted)
         {
-            delta = 0f;
-            mStarted = true;
-            mStartTime = time + delay;
+            restarted = false;
+            runsFrom = now + delay;
+            elapsed = 0f;
         }
-        if (time < mStartTime) return;
+        if (now < runsFrom) return;
 
-        mFactor += duration == 0f ? 1f : amountPerDelta * delta;
-        if (style == Style.Loop)
+        factor += duration > 0f ? amountPerDelta * elapsed : sign;
+        if (style == Style.Once)
         {
-            if (mFactor > 1f) mFactor -= Mathf.Floor(mFactor);
-        }
-        else if (style == Style.PingPong)
-        {
-            if (mFactor > 1f)
+            if (factor > 1f || factor < 0f)
             {
-                mFactor = 1f - (mFactor - Mathf.Floor(mFactor));
-                mAmountPerDelta = -mAmountPerDelta;
-            }
-            else if (mFactor < 0f)
-            {
-                mFactor = -mFactor;
-                mFactor -= Mathf.Floor(mFactor);
-                mAmountPerDelta = -mAmountPerDelta;
-            }
-        }
-
-        if (style == Style.Once && (duration == 0f || mFactor > 1f || mFactor < 0f))
-        {
-            mFactor = NGUIMath.Clamp01(mFactor);
-            Sample(mFactor, true);
-            enabled = false;
-            if (current != this)
-            {
-                UITweener before = current;
-                current = this;
+                factor = Mathf.Clamp01(factor);
+                Sample(factor);
+                enabled = false;
                 EventDelegate.Execute(onFinished);
-                current = before;
+                return;
             }
         }
-        else Sample(mFactor, false);
+        else if (style == Style.Loop)
+        {
+            if (factor > 1f) factor %= 1f;
+        }
+        else if (factor > 1f || factor < 0f)
+        {
+            // ping-pong: bounce off the end it passed and turn round
+            factor = factor > 1f ? 2f - factor : -factor;
+            sign = -sign;
+        }
+        Sample(Mathf.Clamp01(factor));
     }
-
-    public void Sample(float factor, bool isFinished) { OnUpdate(NGUIMath.Clamp01(factor), isFinished); }
 
     public void PlayForward() { Play(true); }
 
@@ -106,27 +81,26 @@ public abstract class UITweener : MonoBehaviour
 
     public void Play(bool forward)
     {
-        mAmountPerDelta = Mathf.Abs(amountPerDelta);
-        if (!forward) mAmountPerDelta = -mAmountPerDelta;
+        sign = forward ? 1f : -1f;
         if (!enabled)
         {
             enabled = true;
-            mStarted = false;
+            restarted = true;
         }
-        if (!mStarted) DoUpdate();
+        if (restarted) Step();
     }
 
     public void ResetToBeginning()
     {
-        mStarted = false;
-        mFactor = amountPerDelta < 0f ? 1f : 0f;
-        Sample(mFactor, false);
+        restarted = true;
+        factor = sign < 0f ? 1f : 0f;
+        Sample(factor);
     }
 
+    // turns back if it has left its start, else goes forward
     public void Toggle()
     {
-        if (mFactor > 0f) mAmountPerDelta = -amountPerDelta;
-        else mAmountPerDelta = Mathf.Abs(amountPerDelta);
+        sign = factor > 0f ? -sign : 1f;
         enabled = true;
     }
 
@@ -134,7 +108,10 @@ public abstract class UITweener : MonoBehaviour
 
     public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
 
-    protected abstract void OnUpdate(float factor, bool isFinished);
+    // puts the object where the factor f (0..1) says
+    protected abstract void Sample(float f);
+
+    protected static Vector3 Mix(Vector3 a, Vector3 b, float f) { return a * (1f - f) + b * f; }
 }
 
 public class TweenPosition : UITweener
@@ -143,13 +120,11 @@ public class TweenPosition : UITweener
     public Vector3 to;
     public bool worldSpace;
 
-    public Vector3 value
+    protected override void Sample(float f)
     {
-        get { return worldSpace ? transform.position : transform.localPosition; }
-        set { if (worldSpace) transform.position = value; else transform.localPosition = value; }
+        if (worldSpace) transform.position = Mix(from, to, f);
+        else transform.localPosition = Mix(from, to, f);
     }
-
-    protected override void OnUpdate(float f, bool isFinished) { value = from * (1f - f) + to * f; }
 }
 
 public class TweenRotation : UITweener
@@ -157,12 +132,7 @@ public class TweenRotation : UITweener
     public Vector3 from;
     public Vector3 to;
 
-    public Quaternion value { get { return transform.localRotation; } set { transform.localRotation = value; } }
-
-    protected override void OnUpdate(float f, bool isFinished)
-    {
-        value = Quaternion.Euler(from * (1f - f) + to * f);
-    }
+    protected override void Sample(float f) { transform.localRotation = Quaternion.Euler(Mix(from, to, f)); }
 }
 
 public class TweenScale : UITweener
@@ -170,24 +140,21 @@ public class TweenScale : UITweener
     public Vector3 from = Vector3.one;
     public Vector3 to = Vector3.one;
 
-    public Vector3 value { get { return transform.localScale; } set { transform.localScale = value; } }
-
-    protected override void OnUpdate(float f, bool isFinished) { value = from * (1f - f) + to * f; }
+    protected override void Sample(float f) { transform.localScale = Mix(from, to, f); }
 }
 
+// Without a from, it starts where the object was when first sampled.
 public class TweenTransform : UITweener
 {
     public Transform from;
     public Transform to;
 
-    bool mCached;
-    Vector3 mPos;
+    Vector3? start;
 
-    protected override void OnUpdate(float f, bool isFinished)
+    protected override void Sample(float f)
     {
         if (to == null) return;
-        if (!mCached) { mCached = true; mPos = transform.position; }
-        Vector3 a = from != null ? from.position : mPos;
-        transform.position = a * (1f - f) + to.position * f;
+        if (start == null) start = transform.position;
+        transform.position = Mix(from != null ? from.position : start.Value, to.position, f);
     }
 }
