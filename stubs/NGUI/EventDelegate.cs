@@ -7,45 +7,33 @@ public class EventDelegate
 {
     public delegate void Callback();
 
-    [SerializeField] Callback mCallback;
+    [SerializeField] Callback call;
 
-    public EventDelegate(Callback call) { mCallback = call; }
+    EventDelegate(Callback call) { this.call = call; }
 
-    // a callback on a destroyed behaviour is not run, as in NGUI
-    void Execute()
-    {
-        if (mCallback != null && !(mCallback.Target is MonoBehaviour mb && mb == null)) mCallback();
-    }
-
+    // Calls each callback of the list once, from a copy of it, so a callback may change the list.
+    // A callback whose behaviour has been destroyed is left out.
     public static void Execute(List<EventDelegate> list)
     {
         if (list == null) return;
-        for (int i = 0; i < list.Count;)
+        foreach (EventDelegate d in list.ToArray())
         {
-            EventDelegate del = list[i];
-            if (del != null)
-            {
-                del.Execute();
-                if (i >= list.Count) break;
-                if (list[i] != del) continue;
-            }
-            ++i;
+            if (d == null || d.call == null) continue;
+            if (d.call.Target is MonoBehaviour owner && owner == null) continue;
+            d.call();
         }
     }
 
-    public static EventDelegate Add(List<EventDelegate> list, Callback callback)
+    // Adds the callback unless the list holds it already.
+    public static void Add(List<EventDelegate> list, Callback callback)
     {
-        foreach (EventDelegate d in list) if (d != null && d.mCallback != null && d.mCallback.Equals(callback)) return d;
-        EventDelegate del = new EventDelegate(callback);
-        list.Add(del);
-        return del;
+        if (!list.Exists(d => d != null && d.call == callback)) list.Add(new EventDelegate(callback));
     }
 
-    public static EventDelegate Set(List<EventDelegate> list, Callback callback)
+    // Makes the callback the list's only one.
+    public static void Set(List<EventDelegate> list, Callback callback)
     {
         list.Clear();
-        EventDelegate del = new EventDelegate(callback);
-        list.Add(del);
-        return del;
+        list.Add(new EventDelegate(callback));
     }
 }
