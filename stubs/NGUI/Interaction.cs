@@ -4,64 +4,47 @@ using UnityEngine;
 
 public class UIButton : MonoBehaviour
 {
-    static UIButton current;
     public List<EventDelegate> onClick = new List<EventDelegate>();
 
-    protected void OnClick()
-    {
-        if (current != null || !enabled) return;
-        current = this;
-        EventDelegate.Execute(onClick);
-        current = null;
-    }
+    protected void OnClick() { if (enabled) EventDelegate.Execute(onClick); }
 }
 
+// A check box: a tap flips it; every change of its value, by a tap or by a script, is told to onChange.
 public class UIToggle : MonoBehaviour
 {
-    static readonly List<UIToggle> list = new List<UIToggle>();
-    static UIToggle current;
-
-    public int group;
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
-    [SerializeField] bool mIsActive;
-    bool mStarted;
+    [SerializeField] bool on;
 
     public bool value
     {
-        get { return mIsActive; }
+        get { return on; }
         set
         {
-            if (!mStarted) mIsActive = value;
-            else if (group == 0 || value) Set(value);
+            if (on == value) return;
+            on = value;
+            EventDelegate.Execute(onChange);
         }
     }
 
-    protected void OnEnable() { list.Add(this); }
-    protected void OnDisable() { list.Remove(this); }
-
-    // the starting value is set again at Start, so its group and onChange hear of it, as in NGUI
-    protected void Start()
-    {
-        if (mStarted) return;
-        bool startsActive = mIsActive;
-        mIsActive = !startsActive;
-        mStarted = true;
-        Set(startsActive);
-    }
-
     protected void OnClick() { if (enabled) value = !value; }
+}
 
-    void Set(bool state)
+// A choice among strings; current is the list whose onChange is being told of a new choice.
+public class UIPopupList : MonoBehaviour
+{
+    public static UIPopupList current;
+    public bool isLocalized;
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+    [SerializeField] string chosen;
+
+    public string value
     {
-        if (!mStarted) { mIsActive = state; return; }
-        if (mIsActive == state) return;
-        if (group != 0 && state)
-            foreach (UIToggle t in list.ToArray())
-                if (t != this && t.group == group) t.Set(false);
-        mIsActive = state;
-        if (current == null)
+        get { return chosen; }
+        set
         {
+            if (chosen == value) return;
+            chosen = value;
             current = this;
             EventDelegate.Execute(onChange);
             current = null;
@@ -69,39 +52,13 @@ public class UIToggle : MonoBehaviour
     }
 }
 
-public class UIPopupList : MonoBehaviour
-{
-    public static UIPopupList current;
-    public List<string> items = new List<string>();
-    public bool isLocalized;
-    public List<EventDelegate> onChange = new List<EventDelegate>();
-    [SerializeField] string mSelectedItem;
-
-    public string value
-    {
-        get { return mSelectedItem; }
-        set
-        {
-            if (mSelectedItem == value) return;
-            mSelectedItem = value;
-            if (value == null || current == this) return;
-            UIPopupList before = current;
-            current = this;
-            EventDelegate.Execute(onChange);
-            current = before;
-        }
-    }
-
-    protected void Start() { if (string.IsNullOrEmpty(mSelectedItem) && items.Count > 0) mSelectedItem = items[0]; }
-}
-
 public class UIGrid : MonoBehaviour
 {
     public enum Arrangement { Horizontal, Vertical }
 
     public Arrangement arrangement = Arrangement.Horizontal;
-    public float cellWidth = 200f;
-    public float cellHeight = 200f;
+    public float cellWidth = 100f;
+    public float cellHeight = 100f;
 
     public List<Transform> GetChildList()
     {
@@ -196,19 +153,19 @@ public class UICenterOnChild : MonoBehaviour
     }
 }
 
+// Eases its object's local position to a target, then switches itself off.
 public class SpringPanel : MonoBehaviour
 {
-    public Vector3 target;
-    public float strength = 10f;
+    Vector3 target;
+    float strength;
 
-    public static SpringPanel Begin(GameObject go, Vector3 pos, float strength)
+    // go's spring (made on the first call) heads for pos
+    public static void Begin(GameObject go, Vector3 pos, float strength)
     {
-        SpringPanel sp = go.GetComponent<SpringPanel>();
-        if (sp == null) sp = go.AddComponent<SpringPanel>();
-        sp.target = pos;
-        sp.strength = strength;
-        sp.enabled = true;
-        return sp;
+        SpringPanel spring = go.GetComponent<SpringPanel>() ?? go.AddComponent<SpringPanel>();
+        spring.target = pos;
+        spring.strength = strength;
+        spring.enabled = true;
     }
 
     protected void Update()

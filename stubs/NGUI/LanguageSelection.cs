@@ -1,16 +1,16 @@
-// Replacement for NGUI: LanguageSelection, the popup list component that lists the known languages and sets Localization.language.
-using System.Collections.Generic;
+// Replacement for NGUI: LanguageSelection, the popup list component that shows the language in use and makes the picked one the language.
 using UnityEngine;
 
 public class LanguageSelection : MonoBehaviour
 {
+    UIPopupList popup;
+
     protected void Awake()
     {
-        UIPopupList list = GetComponent<UIPopupList>();
-        list.items = new List<string>(Localization.knownLanguages);
-        list.value = Localization.language;
-        EventDelegate.Add(list.onChange, OnChange);
+        popup = GetComponent<UIPopupList>();
+        popup.value = Localization.language;
+        EventDelegate.Add(popup.onChange, Pick);
     }
 
-    void OnChange() { Localization.language = UIPopupList.current.value; }
+    void Pick() { Localization.language = popup.value; }
 }
