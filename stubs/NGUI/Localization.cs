@@ -5,65 +5,61 @@ using UnityEngine;
 
 public static class Localization
 {
-    static Dictionary<string, string[]> mDictionary;
-    static string[] mLanguages = new string[0];
-    static string mLanguage;
-    static int mIndex = -1;
-
-    public static string[] knownLanguages { get { Load(); return mLanguages; } }
+    static Dictionary<string, string[]> table;   // key -> its text in each language's column
+    static string[] columns = new string[0];     // the languages, from the table's first line
+    static string inUse;
+    static int column = -1;
 
     public static string language
     {
         get
         {
-            if (string.IsNullOrEmpty(mLanguage)) Select(knownLanguages.Length > 0 ? mLanguages[0] : "English");
-            return mLanguage;
+            if (string.IsNullOrEmpty(inUse)) Use(Columns().Length > 0 ? columns[0] : "English");
+            return inUse;
         }
         set
         {
-            if (mLanguage == value) return;
-            if (Select(value))
-                foreach (GameObject go in Host.RootObjects)
-                    if (go != null) go.BroadcastMessage("OnLocalize", null, SendMessageOptions.DontRequireReceiver);
+            if (inUse == value) return;
+            if (!Use(value)) return;
+            foreach (GameObject root in Host.RootObjects)
+                if (root != null) root.BroadcastMessage("OnLocalize", null, SendMessageOptions.DontRequireReceiver);
         }
     }
 
-    static bool Select(string lang)
+    // false when the table has no such language (its keys then stand for themselves)
+    static bool Use(string lang)
     {
-        Load();
-        mLanguage = lang;
-        mIndex = System.Array.IndexOf(mLanguages, lang);
-        return mIndex >= 0;
+        inUse = lang;
+        column = System.Array.IndexOf(Columns(), lang);
+        return column >= 0;
     }
 
     public static string Get(string key)
     {
         if (key == null) return null;
-        if (mLanguage == null) _ = language;
-        string[] vals;
-        if (mIndex >= 0 && mDictionary.TryGetValue(key, out vals) && mIndex < vals.Length && vals[mIndex] != "") return vals[mIndex];
+        if (inUse == null) _ = language;
+        string[] texts;
+        if (column >= 0 && table.TryGetValue(key, out texts) && column < texts.Length && texts[column] != "") return texts[column];
         return key;
     }
 
-    static void Load()
+    static string[] Columns()
     {
-        if (mDictionary != null) return;
-        mDictionary = new Dictionary<string, string[]>();
+        if (table != null) return columns;
+        table = new Dictionary<string, string[]>();
         TextAsset asset = Resources.Load<TextAsset>("Localization");
-        if (asset == null) return;
-        bool header = true;
+        if (asset == null) return columns;
+        bool first = true;
         foreach (string line in asset.text.Replace("\r", "").Split('\n'))
         {
             if (line.Trim() == "") continue;
             List<string> cells = SplitCsv(line);
-            if (header)
-            {
-                header = false;
-                mLanguages = cells.GetRange(1, cells.Count - 1).ToArray();
-                continue;
-            }
-            mDictionary[cells[0]] = cells.GetRange(1, cells.Count - 1).ToArray();
+            string[] rest = cells.GetRange(1, cells.Count - 1).ToArray();
+            if (first) columns = rest;
+            else table[cells[0]] = rest;
+            first = false;
         }
+        return columns;
     }
 
     static List<string> SplitCsv(string line)
@@ -89,20 +85,21 @@ public static class Localization
     }
 }
 
+// Shows its key's text on its object's label: once it has started, again each time it is shown and on a change of language.
 public class UILocalize : MonoBehaviour
 {
     public string key;
-    bool mStarted;
+    bool started;
 
-    protected void OnEnable() { if (mStarted) OnLocalize(); }
+    protected void Start() { started = true; Show(); }
 
-    protected void Start() { mStarted = true; OnLocalize(); }
+    protected void OnEnable() { if (started) Show(); }
 
-    protected void OnLocalize()
+    protected void OnLocalize() { Show(); }
+
+    void Show()
     {
-        UILabel lbl = GetComponent<UILabel>();
-        if (lbl == null) return;
-        if (string.IsNullOrEmpty(key)) key = lbl.text;
-        lbl.text = Localization.Get(key);
+        UILabel label = GetComponent<UILabel>();
+        if (label != null) label.text = Localization.Get(key);
     }
 }
