@@ -1,4 +1,4 @@
-// Replacement for NGUI: NGUITools helpers, RealTime clock and the small math NGUI uses.
+// Replacement for NGUI: NGUITools helpers and the RealTime clock.
 using UnityEngine;
 
 public static class NGUITools
@@ -42,9 +42,4 @@ public static class RealTime
 {
     public static float time { get { return Time.realtimeSinceStartup; } }
     public static float deltaTime { get { return Time.unscaledDeltaTime; } }
-}
-
-public static class NGUIMath
-{
-    public static float Clamp01(float v) { return v < 0f ? 0f : (v > 1f ? 1f : v); }
 }

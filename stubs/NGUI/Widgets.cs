@@ -18,19 +18,21 @@ public class UILabel : UIWidget
     public string text = "";
     public int fontSize = 16;
 
+    // an onChange handler of a popup list: the label shows the choice, in the language in use if the list asks so
     public void SetCurrentSelection()
     {
-        UIPopupList p = UIPopupList.current;
-        if (p != null) text = p.isLocalized ? Localization.Get(p.value) : p.value;
+        UIPopupList list = UIPopupList.current;
+        if (list == null) return;
+        text = list.isLocalized ? Localization.Get(list.value) : list.value;
     }
 }
 
 public class UISprite : UIWidget
 {
     public string spriteName;
-    [SerializeField] float mFillAmount = 1f;
+    [SerializeField] float fill = 1f;
 
-    public float fillAmount { get { return mFillAmount; } set { mFillAmount = NGUIMath.Clamp01(value); } }
+    public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
 }
 
 public class UITexture : UIWidget
@@ -40,14 +42,14 @@ public class UITexture : UIWidget
 
 public class UIProgressBar : MonoBehaviour
 {
-    [SerializeField] float mValue = 1f;
+    [SerializeField] float progress = 1f;
 
-    public float value { get { return mValue; } set { mValue = NGUIMath.Clamp01(value); } }
+    public float value { get { return progress; } set { progress = Mathf.Clamp01(value); } }
 }
 
 public class UIDrawCall
 {
-    public enum Clipping { None = 0, SoftClip = 3 }
+    public enum Clipping { None, SoftClip }
 }
 
 public class UIPanel : UIRect
