@@ -9,7 +9,7 @@ namespace UnityEngine
         static bool Known(string name)
         {
             if (Host.scenes.ContainsKey(name)) return true;
-            Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
+            Debug.LogError("LoadLevel: no scene called '" + name + "'");
             return false;
         }
         public static void LoadLevel(string name) { if (Known(name)) Host.pendingLevel = name; }

@@ -64,7 +64,7 @@ namespace UnityEngine
             if (routine == null) return null;
             if (owner.destroyed || !owner.gameObject.activeInHierarchy)
             {
-                Debug.LogWarning("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                Debug.LogWarning("StartCoroutine: '" + owner.name + "' is not active, nothing started");
                 return null;
             }
             var c = new Coroutine { owner = owner, routine = routine, method = method };

@@ -88,7 +88,7 @@ namespace UnityEngine
                 foreach (var x in tree) { x.destroyed = true; objects.Remove(x); }
                 g.transform.SetParentRaw(null);
             }
-            else if (o is Transform) Debug.LogError("Destroying the transform component is not allowed.");
+            else if (o is Transform) Debug.LogError("Destroy: a Transform goes only with its GameObject");
             else if (o is Component c)
             {
                 Disable(c);
@@ -258,7 +258,7 @@ namespace UnityEngine
             var m = Find(mb.GetType(), name, arg);
             if (m == null)
             {
-                if (logMissing) Debug.LogError("Trying to Invoke method: " + mb.GetType().Name + "." + name + " couldn't be called.");
+                if (logMissing) Debug.LogError("Invoke: " + mb.GetType().Name + " has no method " + name);
                 return null;
             }
             return Invoke(mb, m, arg);

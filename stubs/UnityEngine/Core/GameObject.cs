@@ -76,7 +76,7 @@ namespace UnityEngine
             foreach (var g in Tree(false).ToList()) any |= Engine.Send(g, methodName, parameter);
             if (!any && options == SendMessageOptions.RequireReceiver) NoReceiver(methodName);
         }
-        void NoReceiver(string m) { if (activeInHierarchy) Debug.LogError("SendMessage " + m + " has no receiver!"); }
+        void NoReceiver(string m) { if (activeInHierarchy) Debug.LogError("SendMessage: nothing on '" + name + "' takes " + m); }
 
         public static GameObject Find(string name)
         {

@@ -34,7 +34,7 @@ namespace UnityEngine
         public static void LoadScene(string name) { LoadScene(name, false); }
         public static void LoadScene(string name, bool additive)
         {
-            if (!scenes.TryGetValue(name, out var build)) { Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been registered."); return; }
+            if (!scenes.TryGetValue(name, out var build)) { Debug.LogError("LoadScene: no scene called '" + name + "'"); return; }
             if (!additive)
             {
                 foreach (var g in Engine.objects.ToArray())

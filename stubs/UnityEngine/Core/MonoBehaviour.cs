@@ -14,7 +14,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName, object value)
         {
             var r = Messages.Call(this, methodName, value, false) as IEnumerator;
-            if (r == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
+            if (r == null) { Debug.LogError("StartCoroutine: " + GetType().Name + " has no coroutine " + methodName); return null; }
             return Sched.Start(this, r, methodName);
         }
         public void StopCoroutine(string methodName) { Sched.Stop(c => c.owner == this && c.method == methodName); }
