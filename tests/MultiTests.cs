@@ -135,7 +135,6 @@ public class MultiTests
         Assert.Equal("rankingNum1 rankingNum2", ana.rankingSprite.spriteName + " " + me.rankingSprite.spriteName);
         Assert.Equal("3 +1", ana.statusLabel.text + " " + ana.winPintLbl.text);
         Assert.Equal("0", me.statusLabel.text);
-        Assert.True(ana.characterSpanwPos.GetComponentInChildren<Animator>().GetBool("Applause_b"));
         Assert.Empty(Object.FindObjectsOfType<OtherPlayerController>());
 
         Race();

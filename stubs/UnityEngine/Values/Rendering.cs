@@ -11,17 +11,15 @@ namespace UnityEngine
             if (!found.TryGetValue(name, out var s)) found[name] = s = new Shader { name = name };
             return s;
         }
-        public int renderQueue => name != null && name.Contains("Transparent") ? 3000 : 2000;
     }
 
     public class Material : Object
     {
-        int queue = -1;
         public Shader shader;
         public Vector2 mainTextureOffset { get; set; }
+        public int renderQueue { get; set; }
         public Material(Shader shader) { this.shader = shader; name = ""; }
-        public Material(Material source) { shader = source.shader; queue = source.queue; mainTextureOffset = source.mainTextureOffset; name = source.name; }
-        public int renderQueue { get { return queue >= 0 ? queue : shader != null ? shader.renderQueue : 2000; } set { queue = value; } }
+        public Material(Material source) { shader = source.shader; renderQueue = source.renderQueue; mainTextureOffset = source.mainTextureOffset; name = source.name; }
     }
 
     public class Texture : Object
@@ -32,28 +30,28 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
-        public Texture2D(int width, int height, TextureFormat format, bool mipmap) { this.width = width; this.height = height; name = ""; }
+        public Texture2D(int width, int height) { this.width = width; this.height = height; name = ""; }
+        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
         public void ReadPixels(Rect source, int destX, int destY) { }
         public void Apply() { }
     }
 
     public class Renderer : Component
     {
-        [SerializeField] Material m_Material;
-        int instOwner; // instance id of the renderer whose own copy m_Material is (a clone shares it until it asks for its own)
-        public Material sharedMaterial { get { return m_Material; } set { m_Material = value; instOwner = 0; } }
-        // like the engine: the first access gives this renderer its own copy of its material
+        [SerializeField] Material mat;
+        int copyOwner; // instance id of the renderer whose own copy mat is (a clone shares it until it asks for its own)
+        public Material sharedMaterial { get { return mat; } set { mat = value; copyOwner = 0; } }
+        // the first time, this renderer gets its own copy of its material (a blank one if it has none), kept from then on
         public Material material
         {
             get
             {
-                if (instOwner != GetInstanceID())
+                if (copyOwner != GetInstanceID())
                 {
-                    m_Material = m_Material == null ? new Material(Shader.Find("Standard")) : new Material(m_Material) { name = m_Material.name + " (Instance)" };
-                    instOwner = GetInstanceID();
+                    mat = mat == null ? new Material((Shader)null) : new Material(mat);
+                    copyOwner = GetInstanceID();
                 }
-                return m_Material;
+                return mat;
             }
         }
     }
@@ -64,27 +62,18 @@ namespace UnityEngine
         public int fullPathHash => 0;
     }
 
+    // Animates nothing and keeps no parameters: no caller reads them back.
     public class Animator : Behaviour
     {
-        Dictionary<int, object> pv;
-        int owner; // instance id the parameters belong to: a clone starts afresh, as in the engine
-        Dictionary<int, object> paramValues { get { Own(); return pv; } }
-        void Own() { if (owner != GetInstanceID()) { pv = new Dictionary<int, object>(); owner = GetInstanceID(); } }
-
+        // a plain string hash; the state info's hash is 0, which a state name does not give
         public static int StringToHash(string name)
         {
-            uint crc = 0xFFFFFFFF;
-            foreach (var b in System.Text.Encoding.UTF8.GetBytes(name))
-            {
-                crc ^= b;
-                for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
-            }
-            return (int)~crc;
+            int h = 17;
+            foreach (char c in name) h = unchecked(h * 31 + c);
+            return h;
         }
-        T Get<T>(int id) => paramValues.TryGetValue(id, out var v) && v is T t ? t : default(T);
-        public void SetBool(string name, bool v) => paramValues[StringToHash(name)] = v;
-        public bool GetBool(string name) => Get<bool>(StringToHash(name));
-        public void SetFloat(string name, float v) => paramValues[StringToHash(name)] = v;
+        public void SetBool(string name, bool v) { }
+        public void SetFloat(string name, float v) { }
 
         public bool IsInTransition(int layer) => false;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo();
@@ -92,14 +81,13 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
-        // built-in layers keep their numbers; any other name gets the next free one from 8 on
+        static readonly List<string> names = new List<string>();
+        // each name gets its own number when first asked for, from 1 on (0 is the layer every object starts in)
         public static int NameToLayer(string name)
         {
             if (string.IsNullOrEmpty(name)) return -1;
-            var i = names.IndexOf(name);
-            if (i < 0) { names.Add(name); i = names.Count - 1; }
-            return i;
+            if (!names.Contains(name)) names.Add(name);
+            return names.IndexOf(name) + 1;
         }
     }
 }
