@@ -1,6 +1,5 @@
 // Stand-in for the game engine (UnityEngine): Color value type.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -14,6 +13,5 @@ namespace UnityEngine
         public bool Equals(Color o) => r == o.r && g == o.g && b == o.b && a == o.a;
         public override bool Equals(object o) => o is Color c && Equals(c);
         public override int GetHashCode() => HashCode.Combine(r, g, b, a);
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
     }
 }
