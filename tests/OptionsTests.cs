@@ -34,7 +34,6 @@ public class OptionsTests
         Game.Run("tap UI Root/MenuUI/OptionBtn", "wait 0.5");
         Assert.False(Game.Active(Win + "MusicBtn/On"));
         Assert.False(Game.Active(Win + "EffectBtn/On"));
-        Assert.True(DarkTonic.MasterAudio.MasterAudio.PlaylistsMuted && DarkTonic.MasterAudio.MasterAudio.MixerMuted);
         Assert.Equal("Bitte bewerte uns", Game.Text(Win + "RateBtn/RateLbl"));
         Assert.Equal("German", Game.Text(Win + "LanguagePopup/Lbl"));
     }

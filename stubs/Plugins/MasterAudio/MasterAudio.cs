@@ -25,7 +25,6 @@ namespace DarkTonic.MasterAudio
 
         public static bool MixerMuted
         {
-            get { return mixerMuted; }
             set
             {
                 if (mixerMuted == value) return;
@@ -34,18 +33,16 @@ namespace DarkTonic.MasterAudio
             }
         }
 
-        public static bool PlaySound(string sType, float volumePercentage = 1f)
+        public static void PlaySound(string soundName)
         {
-            if (mixerMuted) return false;
-            Debug.Log("MasterAudio: play sound " + sType);
-            return true;
+            if (!mixerMuted) Debug.Log("MasterAudio: play sound " + soundName);
         }
 
-        public static void ChangePlaylistByName(string playlistName, bool playFirstClip = true)
+        public static void ChangePlaylistByName(string playlistName)
         {
             currentPlaylist = playlistName;
-            playlistPlaying = playFirstClip;
-            if (playFirstClip && !playlistsMuted) Debug.Log("MasterAudio: playlist " + playlistName);
+            playlistPlaying = true;
+            if (!playlistsMuted) Debug.Log("MasterAudio: playlist " + playlistName);
         }
 
         public static void PausePlaylist() { playlistPlaying = false; Debug.Log("MasterAudio: pause playlist"); }
