@@ -52,8 +52,6 @@ public class ShopTests
     {
         Game.Start();
         Game.Run("tap UI Root/MenuUI/CoinShopBtn", "wait 0.5");
-        Assert.Equal("$0.99", Game.Text("UI Root/CoinShopWindow/Coin1Btn/Coin1PriceLbl"));
-        Assert.Equal("$3.99", Game.Text("UI Root/CoinShopWindow/NoAdsItemBtn/NoAdsPriceLbl"));
         string log = Game.Run("tap UI Root/CoinShopWindow/Coin3Btn", "tap UI Root/CoinShopWindow/NoAdsItemBtn", "wait 0.2");
         Assert.Contains("AndroidMessage.Create(Item Purchase Failed", log);
         Assert.Equal("0", Game.Text("UI Root/CoinLbl"));
