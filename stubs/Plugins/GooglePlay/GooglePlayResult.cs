@@ -1,6 +1,6 @@
 // Stand-in for the Google Play games result types (GooglePlayResult, GP_LeaderboardResult,
 // GooglePlayConnectionResult, GP_GamesStatusCodes).
-public enum GP_GamesStatusCodes { STATUS_OK = 0, STATUS_CLIENT_RECONNECT_REQUIRED = 2 }
+public enum GP_GamesStatusCodes { STATUS_OK, STATUS_CLIENT_RECONNECT_REQUIRED }
 
 public class GooglePlayResult
 {
