@@ -3,20 +3,17 @@ using UnityEngine;
 
 public static class NGUITools
 {
+    // a copy of prefab placed under parent: at its origin, unturned, at scale 1
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {
-        GameObject go = (GameObject)Object.Instantiate(prefab);
-        if (parent != null) Attach(go, parent);
-        return go;
-    }
-
-    static void Attach(GameObject go, GameObject parent)
-    {
-        Transform t = go.transform;
+        GameObject copy = Object.Instantiate(prefab);
+        if (parent == null) return copy;
+        Transform t = copy.transform;
         t.parent = parent.transform;
         t.localPosition = Vector3.zero;
         t.localRotation = Quaternion.identity;
         t.localScale = Vector3.one;
+        return copy;
     }
 
     public static T FindInParents<T>(GameObject go) where T : Component
