@@ -1,22 +1,19 @@
-// Replacement for NGUI: NGUITools helpers, RealTime clock and the small math NGUI uses.
+// Replacement for NGUI: NGUITools helpers and the RealTime clock.
 using UnityEngine;
 
 public static class NGUITools
 {
+    // a copy of prefab placed under parent: at its origin, unturned, at scale 1
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {
-        GameObject go = (GameObject)Object.Instantiate(prefab);
-        if (parent != null) Attach(go, parent);
-        return go;
-    }
-
-    static void Attach(GameObject go, GameObject parent)
-    {
-        Transform t = go.transform;
+        GameObject copy = Object.Instantiate(prefab);
+        if (parent == null) return copy;
+        Transform t = copy.transform;
         t.parent = parent.transform;
         t.localPosition = Vector3.zero;
         t.localRotation = Quaternion.identity;
         t.localScale = Vector3.one;
+        return copy;
     }
 
     public static T FindInParents<T>(GameObject go) where T : Component
@@ -42,9 +39,4 @@ public static class RealTime
 {
     public static float time { get { return Time.realtimeSinceStartup; } }
     public static float deltaTime { get { return Time.unscaledDeltaTime; } }
-}
-
-public static class NGUIMath
-{
-    public static float Clamp01(float v) { return v < 0f ? 0f : (v > 1f ? 1f : v); }
 }

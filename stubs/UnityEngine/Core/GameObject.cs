@@ -5,8 +5,8 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-    public enum Space { World = 0, Self = 1 }
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+    public enum Space { World, Self }
 
     public sealed class GameObject : Object
     {
@@ -76,7 +76,7 @@ namespace UnityEngine
             foreach (var g in Tree(false).ToList()) any |= Engine.Send(g, methodName, parameter);
             if (!any && options == SendMessageOptions.RequireReceiver) NoReceiver(methodName);
         }
-        void NoReceiver(string m) { if (activeInHierarchy) Debug.LogError("SendMessage " + m + " has no receiver!"); }
+        void NoReceiver(string m) { if (activeInHierarchy) Debug.LogError("SendMessage: nothing on '" + name + "' takes " + m); }
 
         public static GameObject Find(string name)
         {
