@@ -203,7 +203,10 @@ public class UIManager : Singleton<UIManager> {
                 break;
             case PauseMenuAction.GoToMenu:
                 mCtrl.GoToMenu();
-                if (!isSingleMode) mgManager.PlayerDie();
+                if (!isSingleMode)
+                {
+                    mgManager.PlayerDie();
+                }
                 msBar.Reset();
 
                 isPlay = false;
@@ -212,10 +215,14 @@ public class UIManager : Singleton<UIManager> {
 
                 break;
             case PauseMenuAction.Restart:
-                // A new run on a new course, as Play from the menu starts one.
-                Inital();
-                gtManager.ResetGame();
-                Play();
+                // A single run starts again on a new course, as Play from the menu starts one; a
+                // race goes on.
+                if (isSingleMode)
+                {
+                    Inital();
+                    gtManager.ResetGame();
+                    Play();
+                }
                 break;
             default:
                 break;

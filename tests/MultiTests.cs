@@ -1,4 +1,4 @@
-// Issue 8: the multiplayer race, with the room's other side played through the start's join/say/invite commands.
+// The multiplayer race, with the room's other side played through the start's join/say/invite commands.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -108,6 +108,8 @@ public class MultiTests
         Room();
         Race();
         Assert.Matches("send to all: .*\"multigameprocessIndex\":2.*jumpDir.{3}1.*isAlive.{3}true.*distance.{3}1", Game.Run("tap UI Root/TapPanel/TapRight", "wait 0.3"));
+        Game.Run("tap UI Root/PlayUI/PauseBtn", "wait 0.5", "tap UI Root/PauseMenu/RestartBtn", "wait 0.3");
+        Assert.Equal("1 / 0", Game.Text("UI Root/PlayUI/DistanceLbl"));
 
         Game.Run(Ana + "GameData {\"jumpDir\":0,\"position\":{\"x\":3,\"y\":1,\"z\":3},\"isAlive\":true,\"distance\":4}", "wait 0.5");
         OtherPlayerController other = Object.FindObjectOfType<OtherPlayerController>();
