@@ -132,7 +132,8 @@ public class UICenterOnChild : MonoBehaviour
         {
             Transform t = transform.GetChild(i);
             if (!t.gameObject.activeSelf) continue;
-            Vector3 p = panel.cachedTransform.InverseTransformPoint(t.position);
+            // measured from the visible centre, which stays where the panel's origin sits undragged
+            Vector3 p = panel.cachedTransform.InverseTransformPoint(t.position) + panel.cachedTransform.localPosition;
             float d = p.x * p.x + p.y * p.y;
             if (d < bestDist) { bestDist = d; best = t; }
         }
