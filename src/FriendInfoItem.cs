@@ -25,8 +25,8 @@ public class FriendInfoItem : MonoBehaviour
         checkBox.uitoggle.value = isChecked;
     }
 
-    // The toggle also reports when it starts with its value, so only a real change reaches the
-    // manager.
+    // The toggle reports each change, also the values that SetItem and SetCheckBox set
+    // themselves; the guard lets only a change the player made reach the manager.
     void OnToggled(string playerId)
     {
         if (checkBox.uitoggle.value == isChecked)

@@ -286,8 +286,7 @@ public class MultigameManager : Singleton<MultigameManager>
         }
 
         // The first race is seeded from the sorted ids, so every device builds the same tiles. A
-        // rematch takes the next course right before it is built, so the menu's own rebuild after
-        // the last race cannot shift it.
+        // rematch moves the start of that seed table on by one, right before its tiles are built.
         if (raceCount == 0)
         {
             List<string> lIds = new List<string>();
