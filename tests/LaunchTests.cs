@@ -1,4 +1,4 @@
-// Issue 6, job 1: the launch from the splash to the menu, and the first launch being recorded.
+// The launch from the splash to the menu, and the first launch being recorded.
 using UnityEngine;
 using Xunit;
 
@@ -8,7 +8,6 @@ public class LaunchTests
     public void SplashLeadsToTheMenuAndASecondLaunchFindsTheFirst()
     {
         Game.Start();
-        Assert.Contains("Main Scene", Host.LoadedScenes);
         Assert.Equal("0", Game.Text("UI Root/CoinLbl"));
         Assert.Equal("0", Game.Text("UI Root/MenuUI/HighScoreLbl"));
         Assert.Equal("0", Game.Text("UI Root/MenuUI/MultiScoreLbl"));

@@ -1,4 +1,4 @@
-// Issue 6, job 2: a single run, its deaths, the result window with the continue offer and the return to the menu.
+// A single run, its deaths, the result window with the continue offer and the return to the menu.
 using System.Collections.Generic;
 using System.Linq;
 using SA.Common.Pattern;
@@ -62,7 +62,7 @@ public class SingleRunTests
         // Enemies wander.
         Dictionary<EnemyCharacterController, Vector3> enemies = Course.lSpawendEnemy.ToDictionary(e => e, e => e.ownTrans.position);
         Game.Run("wait 30");
-        Assert.Contains(enemies, e => e.Key.ownTrans.position != e.Value);
+        Assert.Contains(enemies, e => !e.Key.ownTrans.position.Equals(e.Value));
     }
 
     [Fact]

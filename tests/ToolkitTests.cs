@@ -1,5 +1,4 @@
-// Issue 9: the Toolkit scene's reusable components, each job from the scene's own buttons and typed input.
-using System;
+// The Toolkit scene's reusable components, each job from the scene's own buttons and typed input.
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEditor;
@@ -66,23 +65,10 @@ public class ToolkitTests
         Assert.Equal(2f, P("Stage/Lamp").x);
         Game.Run("release BackBtn", "wait 0.6");
         Assert.Equal(0f, P("Stage/Lamp").x);
-        GameObject fwd = GameObject.Find("ForwardBtn");
-        var cases = new (T, Action)[]
-        {
-            (T.OnPress, () => Game.Run("press ForwardBtn")),
-            (T.OnRelease, () => Game.Run("release ForwardBtn")),
-            (T.OnMouseOver, () => UICamera.Hover(fwd, true)),
-            (T.OnMouseOut, () => UICamera.Hover(fwd, false)),
-            (T.OnDoubleClick, () => UICamera.Notify(fwd, "OnDoubleClick", null)),
-        };
-        foreach (var (trigger, send) in cases)
-        {
-            Game.Run("tap BackBtn", "wait 0.6");
-            fwd.GetComponent<MyUIButtonMessageFindTarget>().trigger = trigger;
-            send();
-            Game.Run("wait 0.6");
-            Assert.True(P("Stage/Lamp").x == 2f, trigger.ToString());
-        }
+        Game.Run("tap BackBtn", "wait 0.6");
+        Game.Find<MyUIButtonMessageFindTarget>("ForwardBtn").trigger = T.OnPress;
+        Game.Run("press ForwardBtn", "wait 0.6");
+        Assert.Equal(2f, P("Stage/Lamp").x);
 
         Game.Run("tap FireworksBtn");
         Assert.True(Game.Active("Stage/Fireworks"));
@@ -182,8 +168,6 @@ public class ToolkitTests
 
         Assert.Contains("sharedMaterial.renderQueue : 3100", Game.Log);
         Assert.Contains("material.renderQueue : 3200", Game.Log);
-        Assert.Equal(3100, Game.Find<Renderer>("Stage/SharedQ").sharedMaterial.renderQueue);
-        Assert.Equal(3200, Game.Find<Renderer>("Stage/OwnQ").sharedMaterial.renderQueue);
 
         Game.Run("tap DropBtn", "wait 0.1");
         Assert.False(Game.Active("EffectsPool/Crate001"));

@@ -1,11 +1,10 @@
-// Replacement for NGUI: UICamera's touch dispatch, driven by the host (tap, press, release, drag, hover) instead of raycasts.
+// Replacement for NGUI: UICamera's touch dispatch, driven by the host (tap, press, release, drag) instead of raycasts.
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
-    public static GameObject hoveredObject;
-
-    public static bool IsHighlighted(GameObject go) { return hoveredObject != null && hoveredObject == go; }
+    // a touch screen hovers nothing
+    public static bool IsHighlighted(GameObject go) { return false; }
 
     public static void Notify(GameObject go, string funcName, object obj)
     {
@@ -30,16 +29,5 @@ public class UICamera : MonoBehaviour
         Notify(go, "OnDragStart", null);
         Notify(go, "OnDrag", delta);
         Notify(go, "OnDragEnd", null);
-    }
-
-    public static void Hover(GameObject go, bool isOver)
-    {
-        if (isOver)
-        {
-            if (hoveredObject != null && hoveredObject != go) Notify(hoveredObject, "OnHover", false);
-            hoveredObject = go;
-        }
-        else if (hoveredObject == go) hoveredObject = null;
-        Notify(go, "OnHover", isOver);
     }
 }

@@ -8,7 +8,6 @@ using UnityEngine;
 
 public static class ES2
 {
-    const string DefaultFile = "defaultFile.txt";
     static readonly JsonSerializerOptions Indented = new JsonSerializerOptions { WriteIndented = true };
 
     // "file?tag=NAME&key=value..." -> (full file path, tag); a bare file name holds one value under the tag "".
@@ -22,7 +21,6 @@ public static class ES2
             foreach (string part in path.Substring(q + 1).Split('&'))
                 if (part.StartsWith("tag=")) tag = part.Substring(4);
         }
-        if (file.Length == 0) file = DefaultFile;
         return (Path.Combine(Application.persistentDataPath, file), tag);
     }
 

@@ -15,19 +15,16 @@ namespace PathologicalGames
         protected abstract void OnConstraintUpdate();
     }
 
-    // Follows the target's position on the chosen axes; positionSpeed 0 snaps, otherwise eases at that rate per second.
+    // Follows the target's position, on y too unless outputPosY is off.
     public class SmoothTransformConstraint : ConstraintBaseClass
     {
-        public bool outputPosX = true, outputPosY = true, outputPosZ = true;
-        public float positionSpeed;
+        public bool outputPosY = true;
 
         protected override void OnConstraintUpdate()
         {
-            Vector3 pos = transform.position, goal = target.position;
-            if (outputPosX) pos.x = goal.x;
-            if (outputPosY) pos.y = goal.y;
-            if (outputPosZ) pos.z = goal.z;
-            transform.position = positionSpeed > 0 ? Vector3.Lerp(transform.position, pos, Mathf.Min(1f, positionSpeed * Time.deltaTime)) : pos;
+            Vector3 pos = target.position;
+            if (!outputPosY) pos.y = transform.position.y;
+            transform.position = pos;
         }
     }
 
@@ -36,12 +33,11 @@ namespace PathologicalGames
     {
         public Camera targetCamera;
         public Camera orthoCamera;
-        public Vector3 offset;
 
         protected override void OnConstraintUpdate()
         {
             if (targetCamera == null || orthoCamera == null) return;
-            Vector3 pos = orthoCamera.ViewportToWorldPoint(targetCamera.WorldToViewportPoint(target.position)) + offset;
+            Vector3 pos = orthoCamera.ViewportToWorldPoint(targetCamera.WorldToViewportPoint(target.position));
             pos.z = transform.position.z;
             transform.position = pos;
         }

@@ -35,7 +35,7 @@ namespace UnityEngine
 
         static GameObject CloneGO(GameObject src, Dictionary<Object, Object> map)
         {
-            var g = new GameObject(src.m_name) { m_active = src.m_active, tag = src.tag, layer = src.layer };
+            var g = new GameObject(src.m_name) { m_active = src.m_active, tag = src.tag };
             map[src] = g;
             map[src.transform] = g.transform;
             var st = src.transform;

@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+    public enum SendMessageOptions { DontRequireReceiver }
     public enum Space { World, Self }
 
     public sealed class GameObject : Object
@@ -13,7 +13,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool m_active = true, isTemplate;
         public string tag = "Untagged";
-        public int layer;
         public Transform transform { get; private set; }
 
         public GameObject() : this("New Game Object") { }
@@ -67,27 +66,24 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
-            if (!Engine.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver) NoReceiver(methodName);
+            Engine.Send(this, methodName, value);
         }
         public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
         public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
         {
-            bool any = false;
-            foreach (var g in Tree(false).ToList()) any |= Engine.Send(g, methodName, parameter);
-            if (!any && options == SendMessageOptions.RequireReceiver) NoReceiver(methodName);
+            foreach (var g in Tree(false).ToList()) Engine.Send(g, methodName, parameter);
         }
-        void NoReceiver(string m) { if (activeInHierarchy) Debug.LogError("SendMessage: nothing on '" + name + "' takes " + m); }
 
         public static GameObject Find(string name)
         {
-            var parts = name.TrimStart('/').Split('/');
+            var parts = name.Split('/');
             foreach (var g in Engine.objects)
             {
                 if (g.destroyed || g.m_name != parts[parts.Length - 1] || !g.activeInHierarchy) continue;
                 var t = g.transform;
                 int i = parts.Length - 2;
                 for (; i >= 0; i--) { t = t.parent; if (t == null || t.gameObject.m_name != parts[i]) break; }
-                if (i < 0 && (!name.StartsWith("/") || t.parent == null)) return g;
+                if (i < 0) return g;
             }
             return null;
         }

@@ -14,7 +14,6 @@ namespace UnityEngine
         internal static readonly List<(string name, AsyncOperation op)> pendingLoads = new List<(string name, AsyncOperation op)>();
         static bool quitSent;
 
-        public static readonly List<string> LoadedScenes = new List<string>();
         public static Vector3 MousePosition = Vector3.zero;
         public static bool QuitRequested;
         public static SystemLanguage SystemLanguage = SystemLanguage.English;
@@ -39,9 +38,7 @@ namespace UnityEngine
             {
                 foreach (var g in Engine.objects.ToArray())
                     if (!g.destroyed && g.transform.m_parent == null && !g.isTemplate) Engine.DestroyNow(g);
-                LoadedScenes.Clear();
             }
-            LoadedScenes.Add(name);
             Engine.suspend++;
             try { build(); }
             finally { Engine.suspend--; }
@@ -92,7 +89,7 @@ namespace UnityEngine
             Engine.objects.Clear(); Engine.behaviours.Clear(); Engine.colliders.Clear(); Engine.bodies.Clear();
             Engine.destroyQueue.Clear(); Engine.pendingStart.Clear(); Engine.suspend = 0;
             Sched.all.Clear(); Sched.invokes.Clear();
-            LoadedScenes.Clear(); pendingLevel = null; pendingLoads.Clear();
+            pendingLevel = null; pendingLoads.Clear();
             Time.Reset(); Input.Reset(); Physics.Reset();
             MousePosition = Vector3.zero; QuitRequested = false; quitSent = false;
             SystemLanguage = SystemLanguage.English; Exceptions.Clear();

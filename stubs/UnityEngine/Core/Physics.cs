@@ -5,21 +5,19 @@ namespace UnityEngine
 {
     public class Collider : Component
     {
-        public bool enabled = true;
         public bool isTrigger;
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
 
     public class BoxCollider : Collider
     {
-        public Vector3 center = Vector3.zero;
         public Vector3 size = Vector3.one;
         public override Bounds bounds
         {
             get
             {
                 var s = Vector3.Scale(size, transform.lossyScale);
-                return new Bounds(transform.TransformPoint(center), new Vector3(System.Math.Abs(s.x), System.Math.Abs(s.y), System.Math.Abs(s.z)));
+                return new Bounds(transform.position, new Vector3(System.Math.Abs(s.x), System.Math.Abs(s.y), System.Math.Abs(s.z)));
             }
         }
     }
@@ -38,10 +36,10 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+        static readonly Vector3 gravity = new Vector3(0f, -9.81f, 0f);
         static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        internal static void Reset() { touching.Clear(); gravity = new Vector3(0f, -9.81f, 0f); }
+        internal static void Reset() { touching.Clear(); }
 
         internal static void Step(float dt)
         {
@@ -52,7 +50,7 @@ namespace UnityEngine
                 r.transform.position += r.velocity * dt;
             }
             var live = new List<Collider>();
-            foreach (var c in Engine.colliders) if (c.enabled && !c.destroyed && c.gameObject.activeInHierarchy) live.Add(c);
+            foreach (var c in Engine.colliders) if (!c.destroyed && c.gameObject.activeInHierarchy) live.Add(c);
             var now = new HashSet<(Collider, Collider)>();
             if (touching.Count == 0 && !live.Exists(c => c.isTrigger)) return;
             var boxes = new Bounds[live.Count];
