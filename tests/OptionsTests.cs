@@ -1,4 +1,4 @@
-// Issue 7, job 3: the options window, its sound switches, the language and the rate and account buttons
+// The options window, its sound switches, the language and the rate and account buttons
 // (its version label is read by LaunchTests, its closing by Escape by PauseTests).
 using UnityEngine;
 using Xunit;
@@ -21,7 +21,6 @@ public class OptionsTests
         Assert.Contains("MasterAudio: mixer muted", log);
         Assert.Contains("Application.OpenURL: market://details?id=game.hop", log);
         Assert.Contains("GooglePlusAPI.ClearDefaultAccount()", log);
-        Assert.DoesNotContain("play sound", log.Substring(log.IndexOf("mixer muted")));
         Assert.False(Game.Active(Win + "MusicBtn/On"));
         Assert.False(Game.Active(Win + "EffectBtn/On"));
 

@@ -1,4 +1,4 @@
-// Issue 6, job 3: the pause menu and the back key.
+// The pause menu and the back key.
 using UnityEngine;
 using Xunit;
 

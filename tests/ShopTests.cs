@@ -1,4 +1,4 @@
-// Issue 7, jobs 1 and 2: the character shop, and the coin shop with the no-ads item.
+// The character shop, and the coin shop with the no-ads item.
 using UnityEngine;
 using Xunit;
 
