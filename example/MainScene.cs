@@ -342,17 +342,18 @@ public static partial class MainScene
         tiles.allowDistanceFromTile = 0.1f;
         tiles.probabilityBonusItem = 30;
 
-        // The cell: moves along x or z on the root, sinks on the pillar, bounces the tile root under the hero.
+        // The cell: bounces under the hero, sinks on the pillar, moves the tile root along x or z.
         GameObject cell = Host.NewPrefab("Tile");
         GroundTile gt = Add<GroundTile>(cell);
         gt.ownTrans = cell.transform;
-        gt.moveTweenXZ = World(TPos(cell, Zero, Zero, 2f));
-        gt.moveTweenXZ.style = UITweener.Style.PingPong;
-        GameObject pillar = Obj("Pillar", cell);
+        GameObject bounce = Obj("Bounce", cell);
+        gt.bounceTween = World(TPos(bounce, Zero, Zero, 0.2f));
+        GameObject pillar = Obj("Pillar", bounce);
         gt.moveTweenY = World(TPos(pillar, Zero, Zero, 2f));
         gt.moveTweenY.style = UITweener.Style.PingPong;
         GameObject root = Obj("TileRoot", pillar);
-        gt.bounceTween = World(TPos(root, Zero, Zero, 0.2f));
+        gt.moveTweenXZ = World(TPos(root, Zero, Zero, 2f));
+        gt.moveTweenXZ.style = UITweener.Style.PingPong;
         gt.tileRoot = root.transform;
         gt.moveTweenDurationMin = 1.5f;
         gt.moveTweenDurationMax = 3f;

@@ -266,8 +266,10 @@ public class GroundTile : MonoBehaviour
 			spawnObjectTrans.localPosition = localPos;
 		}
 
-		// Index 0..3 maps to 0/90/180/270°. At 90° and 270° isRotated swaps widthX and widthZ in
-		// CheckTileBoundary. Any other index gives 0° and leaves isRotated unchanged.
+		// Index 0..3 maps to 0/90/180/270°. At 90° and 270° a tile sets isRotated, which swaps
+		// widthX and widthZ in CheckTileBoundary; an item keeps the tile's. Any other index gives 0°
+		// and leaves isRotated unchanged.
+		bool tileRotated = isRotated;
 		float rotateNum = 0;
 		switch ( rotate ) {
 		case 0:
@@ -291,16 +293,19 @@ public class GroundTile : MonoBehaviour
 			isRotated = true;
 			break;
 		}
+		if ( !isTile ) {
+			isRotated = tileRotated;
+		}
 		spawnObjectTrans.rotation = Quaternion.Euler ( 0, rotateNum, 0 );
 	}
 
 	void SetMoving() {
 		if ( tileType == GroundTileType.MovingGround_X ) {
 
-			moveTweenXZ.from = ownTrans.localPosition;
-			// Travel is one tileWidth along +X from the current local position. The duration and
+			moveTweenXZ.from = Vector3.zero;
+			// Travel is one tileWidth along +X from tileRoot's rest at local zero. The duration and
 			// delay are drawn again each time.
-			moveTweenXZ.to = ownTrans.localPosition + Vector3.right * gtManager.tileWidth;
+			moveTweenXZ.to = Vector3.right * gtManager.tileWidth;
 			moveTweenXZ.duration = Random.Range ( moveTweenDurationMin, moveTweenDurationMax );
 			moveTweenXZ.delay = Random.Range ( moveDelayMax, moveDelayMin );
 			moveTweenXZ.ResetToBeginning();
@@ -308,8 +313,8 @@ public class GroundTile : MonoBehaviour
 		}
 		else if ( tileType == GroundTileType.MovingGround_Z ) {
 
-			moveTweenXZ.from = ownTrans.localPosition;
-			moveTweenXZ.to = ownTrans.localPosition + Vector3.forward * gtManager.tileWidth;
+			moveTweenXZ.from = Vector3.zero;
+			moveTweenXZ.to = Vector3.forward * gtManager.tileWidth;
 			moveTweenXZ.duration = Random.Range ( moveTweenDurationMin, moveTweenDurationMax );
 			moveTweenXZ.delay = Random.Range ( moveDelayMax, moveDelayMin );
 			moveTweenXZ.ResetToBeginning();

@@ -133,7 +133,7 @@ public class GroundTileManager : Singleton<GroundTileManager>
 				for (int i=0; i<MakeRowTileNum; i++) {
 					Transform t = tilePool.Spawn (tilePref);
 					t.parent = tileSpawnRoot;
-					t.localPosition = startPos.localPosition + new Vector3 (tileWidth * j, startPos.localPosition.y, tileWidth * i);
+					t.localPosition = startPos.localPosition + new Vector3 (tileWidth * j, 0, tileWidth * i);
 
 					GroundTile gt = t.GetComponent<GroundTile> ();
 					gt.columIndex_X = lastColIndex;
@@ -279,7 +279,7 @@ public class GroundTileManager : Singleton<GroundTileManager>
 						gt.isPath = true;
 					} else if (GetRandomValue (0, 2) == 0) {
 						gt.isPath = true;
-					} else if (CheckRowTileData (prevRowTileData, k + lastRowIndex + 1, GroundTileType.MovingGround_X) || currAllowNotGroundNum <= 0) {
+					} else if (CheckRowTileData (prevRowTileData, k + lastRowIndex + 1 - prevRowTileData.startRowIndex, GroundTileType.MovingGround_X) || currAllowNotGroundNum <= 0) {
 						gt.isPath = true;
 					} else {
 						isNeedGround = true;
@@ -295,7 +295,7 @@ public class GroundTileManager : Singleton<GroundTileManager>
 					// path and the previous one stops being it.
 					if (GetRandomValue (0, 3) == 0) {
 						// check rown data
-						if (CheckRowTileData (prevRowTileData, k + lastRowIndex + 1, GroundTileType.MovingGround_X)) {
+						if (CheckRowTileData (prevRowTileData, k + lastRowIndex + 1 - prevRowTileData.startRowIndex, GroundTileType.MovingGround_X)) {
 							gType = GroundTileType.Empty;
 							isNeedRevertMovingGround = true;
 						} else {
@@ -437,9 +437,8 @@ public class GroundTileManager : Singleton<GroundTileManager>
 		GroundTile gTile = null;
 		for (int i=0; i<lRowTileData.Count; i++) {
 			if (lRowTileData [i].rowXWidthStart < posX && posX <= lRowTileData [i].rowXWidthEnd) {
-				// The position is truncated toward zero, so values just below the column start
-				// still map to index 0.
-				int indexTileZ = (int)(( posZ - (lRowTileData [i].startRowIndex) * tileWidth) * invTileWidth);
+				// Half a tile is added so the position is rounded to the nearest tile centre.
+				int indexTileZ = (int)(( posZ - (lRowTileData [i].startRowIndex) * tileWidth + tileWidth * 0.5f) * invTileWidth);
 				if (0 <= indexTileZ) {
 					if (indexTileZ < lRowTileData [i].lTiles.Count) {
 						gTile = lRowTileData [i].lTiles [indexTileZ];

@@ -126,4 +126,31 @@ public class SingleRunTests
         Assert.False(Game.Active("UI Root/TapPanel"));
         Assert.Equal("20", Game.Text("UI Root/CoinLbl"));
     }
+
+    // Moving tiles move their tile root from its rest on the cell; a column is laid against the tiles of the one before
+    // it in the same global row, so a tile that an x-moving tile slides into is never made ground for the path.
+    [Fact]
+    public void CourseRulesKeepMovingTilesOnTheirCellsAndTheirWayClear()
+    {
+        Game.Start();
+        Ahead(GroundTileType.MovingGround_X);
+        Game.Run("wait 4");
+        GroundTile moving = Course.GetGroundTile(4, 3);
+        Assert.InRange(moving.tileRoot.position.x, 4f, 5f);
+        Assert.Equal(3f, moving.tileRoot.position.z);
+        Assert.Same(moving, Course.GetGroundTile(4f, 2.9f));
+
+        for (int n = 0; n < 300; n++)
+        {
+            Course.CharacterRightMove();
+            var prev = Course.lRowTileData[Course.lRowTileData.Count - 2];
+            var cur = Course.lRowTileData[Course.lRowTileData.Count - 1];
+            for (int k = 3; k < cur.lTiles.Count; k++)
+            {
+                int p = cur.startRowIndex + k - prev.startRowIndex;
+                if (p < prev.lTiles.Count && prev.lTiles[p].tileType == GroundTileType.MovingGround_X)
+                    Assert.NotEqual(GroundTileType.Ground, cur.lTiles[k].tileType);
+            }
+        }
+    }
 }
