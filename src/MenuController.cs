@@ -144,8 +144,9 @@ public class MenuController : Singleton< MenuController>
                         // fade-out finishes.
                         Singleton<MySoundManager>.Instance.SetFadeBackgroundVolume(0.2f, 5);
                 } 
-                // Each call adds one subscription, which is removed only at the end of fade-out.
-                // Calling again before then runs the handler twice per tween.
+                // One subscription at most, removed at the end of fade-out; a second call before then
+                // replaces it, so the handler runs once per tween.
+                MyLoadingScreen.OnScreenTweenFinish -= OnLoadingScreen;
                 MyLoadingScreen.OnScreenTweenFinish += OnLoadingScreen;
 
         }

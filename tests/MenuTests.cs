@@ -127,5 +127,11 @@ public class MenuTests
         Singleton<MenuController>.Instance.ReloadLevelScene();
         Assert.Contains("LoadingScreen sprite", Game.Run("wait 0.2", "show UI Root/LoadingScreen"));
         Assert.Contains("no object", Game.Run("wait 1", "show UI Root/LoadingScreen"));
+
+        // A second tap before the fade is over still ends it once.
+        Game.Run("tap " + Menu + "HomeBtn", "wait 0.1", "tap " + Menu + "HomeBtn");
+        string log = Game.Run("wait 2", "show UI Root/LoadingScreen");
+        Assert.Single(log.Split('\n'), l => l.Contains("fade playlist to 1"));
+        Assert.Contains("no object", log);
     }
 }
