@@ -128,11 +128,11 @@ public class MyScoreBar : MonoBehaviour {
         // The last star is never moved and keeps its scene position.
         for (int i = 0; i < goalScoreStarTrans.Length - 1; i++) {
             value = 1f * starScore[i] / (1f * starScore[starScore.Length - 1]);
-            // Each star is offset from the foreground's x by its share of the bar width. For
-            // example, a width of 400 and a value of 0.25 give an offset of 100.
-            goalScoreStarTrans[i].position = new Vector3(progressBarForeground.transform.position.x + scoreBarLength * value,
-                goalScoreStarTrans[i].position.y,
-                goalScoreStarTrans[i].position.z);
+            // Each star is offset from the foreground's local x by its share of the bar width, both in
+            // the bar's pixels. For example, a width of 400 and a value of 0.25 give an offset of 100.
+            goalScoreStarTrans[i].localPosition = new Vector3(progressBarForeground.transform.localPosition.x + scoreBarLength * value,
+                goalScoreStarTrans[i].localPosition.y,
+                goalScoreStarTrans[i].localPosition.z);
         }
     }
 

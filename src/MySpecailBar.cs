@@ -55,8 +55,8 @@ public class MySpecailBar : MonoBehaviour {
             curGoalPos = _curGoalDistance * invCurLevelGoalDist;
 
             gaoPosV.x = barLeftPosX + (barWidth * curGoalPos);
-            gaoPosV.y = goalPos.position.y;
-            gaoPosV.z = goalPos.position.z;
+            gaoPosV.y = goalPos.localPosition.y;
+            gaoPosV.z = goalPos.localPosition.z;
 
             goalPos.localPosition = gaoPosV;
         }

@@ -39,6 +39,7 @@ public class SingleRunTests
             foreach (UILabel l in GameObject.Find("UI Root/HUD").GetComponentsInChildren<UILabel>()) shown.Add(l.text);
         }
         Assert.Equal("62 / 0", Game.Text("UI Root/PlayUI/DistanceLbl"));
+        Assert.Equal(0f, Game.Find<Transform>("UI Root/PlayUI/SpecialBar/Goal").localPosition.y);
         Assert.Equal(coins.ToString(), Game.Text("UI Root/CoinLbl"));
         Assert.Contains("+1", shown);
         Assert.Contains("50", shown);

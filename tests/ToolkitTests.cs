@@ -119,9 +119,11 @@ public class ToolkitTests
     public void ScoreBarCountsUpWithStarEffectsAndTimeBarStopsAtItsEnd()
     {
         Game.Start("Toolkit", 1);
+        // The UI root scales pixels down to world units, as NGUI's does; the stars are placed in the bar's pixels.
+        Game.Find<Transform>("UI Root").localScale = new Vector3(0.5f, 0.5f, 0.5f);
         Game.Run("tap ScoreStartBtn");
-        Assert.Equal(-100f, P("ScoreBar/Star1").x);
-        Assert.Equal(0f, P("ScoreBar/Star2").x);
+        Assert.Equal(-100f, Game.Find<Transform>("ScoreBar/Star1").localPosition.x);
+        Assert.Equal(0f, Game.Find<Transform>("ScoreBar/Star2").localPosition.x);
         Game.Run("tap ScoreBtn", "wait 0.25");
         Assert.InRange(int.Parse(Game.Text("ScoreBar/ScoreLbl")), 100, 200);
         Game.Run("wait 0.5");
