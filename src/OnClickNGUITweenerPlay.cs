@@ -97,6 +97,10 @@ public class OnClickNGUITweenerPlay : MonoBehaviour {
         pgManager.OnChangePlayGameMode += OnChangeGameMode;
     }
 
+    void OnDestroy() {
+        pgManager.OnChangePlayGameMode -= OnChangeGameMode;
+    }
+
     void Start() {
         // A non-master with no master assigned takes the first player in its group that is marked
         // as master.
@@ -111,8 +115,9 @@ public class OnClickNGUITweenerPlay : MonoBehaviour {
         }        
 
         // SetOnFinished replaces any other finish handlers on these tweens. Every finish
-        // decrements tweeningNum.
-        if (holdTweeningMode && CheckCanNotice()) {
+        // decrements tweeningNum. A non-master without a master plays the group itself, so it
+        // counts the finishes too.
+        if (holdTweeningMode && (CheckCanNotice() || !masterTweenPlayer)) {
             for (int i = 0; i < tweenPosition.Length; i++) {
                 tweenPosition[i].SetOnFinished(OnTweenFinish);
             }
@@ -165,8 +170,9 @@ public class OnClickNGUITweenerPlay : MonoBehaviour {
     }
 
     private void ResetToBeginning() {
-        // Non-masters in a group skip the reset. The master resets every tween for the group.
-        if (tweenPosition.Length <= 0 || (!IsSingle && IsSlave)) {
+        // Non-masters with a master skip the reset. The master, or a non-master without one,
+        // resets every tween for the group.
+        if (tweenPosition.Length <= 0 || (!IsSingle && IsSlave && masterTweenPlayer)) {
             return;
         }
 

@@ -53,6 +53,23 @@ public class ToolkitTests
         Assert.Equal(6f, P("Stage/Card1").y);
         Assert.Equal(4f, P("Stage/Door").y);
         Assert.Equal(0f, P("Stage/Door").x);
+
+        // A group with no master plays itself, and in hold mode it waits for its own tweens.
+        UITweener[] pair = { Scenes.TPos(new GameObject("Pair1"), Vector3.zero, Vector3.up, 0.5f), Scenes.TPos(new GameObject("Pair2"), Vector3.zero, Vector3.up, 0.5f) };
+        foreach (UITweener t in pair)
+        {
+            OnClickNGUITweenerPlay p = t.gameObject.AddComponent<OnClickNGUITweenerPlay>();
+            p.tweenPosition = pair;
+            p.noticeTweeners = new UITweener[0];
+            p.holdTweeningMode = true;
+        }
+        Game.Run("tap PlayBtn", "wait 0.1", "tap Pair2", "wait 0.1", "tap Pair2", "wait 0.6");
+        Assert.Equal(1f, P("Pair1").y);
+
+        // A destroyed player is no longer told of mode changes.
+        Object.Destroy(GameObject.Find("Pair1"));
+        Game.Run("wait 0.1");
+        Assert.DoesNotContain(Game.Find<PlayGameModeManager>("PlayGameModeManager").OnChangePlayGameMode.GetInvocationList(), h => h.Target is Object o && o == null);
     }
 
     [Fact]
