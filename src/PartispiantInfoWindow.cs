@@ -192,9 +192,10 @@ public class PartispiantInfoWindow : MonoBehaviour {
 				myName = string.IsNullOrEmpty(gp.DisplayName)?partisipantId:gp.DisplayName;
 			}
 
+			// A card with its own avatar keeps it.
 			if(myAvataTexture==null && gp_pt!=null && gp_pt.hasIconImage){
 				avatar.mainTexture = gp_pt.icon;	
-			}else{
+			}else if(myAvataTexture==null){
 				avatar.mainTexture = defaultTexture;
 			}
 

@@ -82,6 +82,9 @@ public class MultiTests
         PartispiantInfoWindow ana = Card("Ana"), me = Card("Me");
         Assert.Equal("icon_friend_ana 2 Runner", ana.avatar.mainTexture.name + " " + ana.statusLabel.text + " " + ana.characterSpanwPos.GetChild(0).name.Substring(0, 6));
         Assert.Equal("icon_me 0 Hopper", me.avatar.mainTexture.name + " " + me.statusLabel.text + " " + me.characterSpanwPos.GetChild(0).name.Substring(0, 6));
+        // A card with its own avatar keeps it when its participant id is set.
+        me.SetPartisipantId(me.GetData().partisipantId);
+        Assert.Equal("icon_me", me.avatar.mainTexture.name);
         Game.Run(Ana + "Ready {\"isReady\":true}");
         Assert.True(ana.readyCheckMark.activeSelf);
         Game.Run(Ana + "Ready {\"isReady\":false}", "tap " + Menu + "ReadyBtn");
