@@ -88,11 +88,12 @@ public class MyCharacterController : MonoBehaviour {
         if (!isGameOver) {
             if (ownTrans.position.y < MyCharacterController.SeaLevel) {
                 // Right after a revive on a MovingGround_Y tile the hero may sit below sea level;
-                // the drowning check is skipped until the next move clears justAlive.
-                if (justAlive) return;
-
-                SA.Common.Pattern.Singleton<MySoundManager>.Instance.SoundEffect(SEffectType.Water);
-                SetGameOver(false);
+                // the drowning check is skipped until the next move clears justAlive, and the keys
+                // below still work.
+                if (!justAlive) {
+                    SA.Common.Pattern.Singleton<MySoundManager>.Instance.SoundEffect(SEffectType.Water);
+                    SetGameOver(false);
+                }
             }
         }
 

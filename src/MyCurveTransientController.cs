@@ -100,14 +100,15 @@ public class MyCurveTransientController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Each direction first snaps to its own start state, so an interrupted blend still begins from
-    /// a known bend.
+    /// Each direction first stops a running blend and snaps to its own start state, so an
+    /// interrupted blend still begins from a known bend.
     /// </summary>
     public void TransientForward() {
         SetState_1();
 
         isTransientForward = true;
-        StartCoroutine(ITransient());
+        StopCoroutine("ITransient");
+        StartCoroutine("ITransient");
 
         mTween.PlayForward();
     }
@@ -116,7 +117,8 @@ public class MyCurveTransientController : MonoBehaviour {
         SetState_2();
 
         isTransientForward = false;
-        StartCoroutine(ITransient());
+        StopCoroutine("ITransient");
+        StartCoroutine("ITransient");
 
         mTween.PlayReverse();
     }

@@ -162,11 +162,14 @@ public class MyPauseController : Singleton<MyPauseController>
 
         resumCounterAnimation.gameObject.SetActive(false);
 
-        mmManager.ContinueCurPlayListController();
-
         bkManager.AddBackStepMethod(MenuPause);
 
-        OnPauseBtnAction(PauseMenuAction.Resum);
+        // Music and the resume event wait until a help or tip pause is cleared as well.
+        if (canUnPause)
+        {
+            mmManager.ContinueCurPlayListController();
+            OnPauseBtnAction(PauseMenuAction.Resum);
+        }
     }
 
     public void GoToMenu()

@@ -70,7 +70,7 @@ public class RetrieveGameData : MonoBehaviour {
 
 		}
 
-		void Disable ()
+		void OnDestroy ()
 		{
 		        
 		        if (coinLbl != null)

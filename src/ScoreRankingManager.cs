@@ -56,7 +56,7 @@ public class ScoreRankingManager : Singleton<ScoreRankingManager>
     {
         if(lHighScore.Count < lbData.Count)
         {
-            for(int i = lHighScore.Count - 1; i < lbData.Count; i++)
+            for(int i = lHighScore.Count; i < lbData.Count; i++)
             {
                 lHighScore.Add(0);
             }

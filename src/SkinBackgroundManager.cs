@@ -15,6 +15,11 @@ public class SkinBackgroundManager : MonoBehaviour
         SpawnBg(SkinManager.curSkintype);
     }
 
+    void OnDestroy ()
+    {
+        SkinManager.OnChangeSkinType -= OnChangeSkin;
+    }
+
     void OnChangeSkin(SkinManager.SkinType stype)
     {
         // Same skin keeps the current background rather than despawning and respawning it.
