@@ -129,7 +129,7 @@ public class SingleRunTests
     }
 
     // Moving tiles move their tile root from its rest on the cell; a column is laid against the tiles of the one before
-    // it in the same global row, so a tile that an x-moving tile slides into is never made ground for the path.
+    // it in the same global row, so past its first rows a tile that an x-moving tile slides into is never made ground.
     [Fact]
     public void CourseRulesKeepMovingTilesOnTheirCellsAndTheirWayClear()
     {
