@@ -28,10 +28,10 @@ public class UIManager : Singleton<UIManager> {
         get { return _isSingleMode; }
         set
         {
-            // Every assignment, even of the same value, is passed to score ranking (0 single, 1
-            // multi) and to the ground tiles.
+            // Every assignment, even of the same value, is passed to score ranking and to the
+            // ground tiles.
             _isSingleMode = value;
-            Singleton<ScoreRankingManager>.Instance.SetMode( (GameMode) (_isSingleMode ? 0 : 1) );
+            Singleton<ScoreRankingManager>.Instance.SetMode( _isSingleMode ? GameMode.SingleMode : GameMode.MultiMode );
             gtManager.SetIsSingleMode( _isSingleMode );
         }        
     }
