@@ -107,7 +107,7 @@ public class ScoreRankingManager : Singleton<ScoreRankingManager>
         {
             if(lbData[(int)mg].leaderboard != null)
             {
-                return lbData[(int)mg].leaderboard.GetCurrentPlayerScore(GPBoardTimeSpan.ALL_TIME, GPCollectionType.PUBLIC).Rank;
+                return lbData[(int)mg].leaderboard.GetCurrentPlayerScore(GPBoardTimeSpan.ALL_TIME, GPCollectionType.GLOBAL).Rank;
             }
         }
         return 0;
@@ -164,7 +164,7 @@ public class ScoreRankingManager : Singleton<ScoreRankingManager>
                 lbData[i].leaderboard = result.Leaderboard;
                 if (lbData[i].rankLbl)
                 {
-                    lbData[i].rankLbl.text = lbData[i].leaderboard.GetCurrentPlayerScore(GPBoardTimeSpan.ALL_TIME, GPCollectionType.PUBLIC).Rank.ToString();
+                    lbData[i].rankLbl.text = lbData[i].leaderboard.GetCurrentPlayerScore(GPBoardTimeSpan.ALL_TIME, GPCollectionType.GLOBAL).Rank.ToString();
                 }
                 OnLoadLeaderBoard(lbData[i].leaderboardId);
             }
@@ -184,7 +184,7 @@ public class ScoreRankingManager : Singleton<ScoreRankingManager>
                     lbData[i].leaderboard = b;
                     if (lbData[i].rankLbl)
                     {
-                        lbData[i].rankLbl.text = lbData[i].leaderboard.GetCurrentPlayerScore(GPBoardTimeSpan.ALL_TIME, GPCollectionType.PUBLIC).Rank.ToString();
+                        lbData[i].rankLbl.text = lbData[i].leaderboard.GetCurrentPlayerScore(GPBoardTimeSpan.ALL_TIME, GPCollectionType.GLOBAL).Rank.ToString();
                     }
                     OnLoadLeaderBoard(lbData[i].leaderboardId);
                 }
@@ -217,7 +217,7 @@ public class ScoreRankingManager : Singleton<ScoreRankingManager>
         if (GooglePlayConnection.State != GPConnectionState.STATE_CONNECTED)
             return;
 
-        Singleton<GooglePlayManager>.Instance.LoadPlayerCenteredScores(lbData[leaderboardIndex].leaderboardId, GPBoardTimeSpan.ALL_TIME, GPCollectionType.PUBLIC, 2);
+        Singleton<GooglePlayManager>.Instance.LoadPlayerCenteredScores(lbData[leaderboardIndex].leaderboardId, GPBoardTimeSpan.ALL_TIME, GPCollectionType.GLOBAL, 2);
     }
 
     void OpenUI(int index)

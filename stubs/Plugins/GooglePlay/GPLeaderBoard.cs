@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 public enum GPBoardTimeSpan { ALL_TIME }
-public enum GPCollectionType { PUBLIC }
+public enum GPCollectionType { GLOBAL }
 
 public class GPScore
 {
