@@ -513,17 +513,17 @@ public class GroundTileManager : Singleton<GroundTileManager>
 	/// </summary>
 	public void SetRandomSeedValue (params string[] pIds)
 	{
-		int val = 0;
+		int seed = 0;
 		randomIndex = 0;
 		for (int i=0; i<pIds.Length; i++) {
 			try {
 				int t = Convert.ToInt32 (pIds [i] [pIds [i].Length - 1]);
-				val += t;
+				seed += t;
 			} catch (Exception) {
-				val += 1;
+				seed += 1;
 			}
 		}
-		System.Random rm = new System.Random (val);
+		System.Random rm = new System.Random (seed);
 
 		rm.NextBytes (randomSeedVal);
 	}

@@ -47,12 +47,12 @@ public class MoreGameManager : MonoBehaviour
     void RandomChoice()
     {
         // Throws if gameIconSpriteNames is empty.
-        int n = UnityEngine.Random.Range(0, gameIconSpriteNames.Length);
+        int startIndex = UnityEngine.Random.Range(0, gameIconSpriteNames.Length);
         for (int a = 0; a < gameIcons.Length; a++)
         {
             // Consecutive names from a random start, wrapping around. For example, 5 names, start
             // 3, and 3 icons give names 3, 4 and 0.
-            gameIcons[a].spriteName = gameIconSpriteNames[(n + a) % gameIconSpriteNames.Length];
+            gameIcons[a].spriteName = gameIconSpriteNames[(startIndex + a) % gameIconSpriteNames.Length];
         }
     }
 

@@ -50,16 +50,16 @@ public class MyProjectileDragging : MonoBehaviour
 
     void Dragging()
     {
-        Vector3 v3 = gameCam.ScreenToWorldPoint(Input.mousePosition);
+        Vector3 mouseWorldPoint = gameCam.ScreenToWorldPoint(Input.mousePosition);
 
-        Vector2 v2 = v3 - pivot.position;
+        Vector2 pivotToMouse = mouseWorldPoint - pivot.position;
 
-        if (v2.sqrMagnitude > maxStretchSqr)
+        if (pivotToMouse.sqrMagnitude > maxStretchSqr)
         {         
-            rayToMouse.direction = v2;
-            v3 = rayToMouse.GetPoint(maxStretch);
+            rayToMouse.direction = pivotToMouse;
+            mouseWorldPoint = rayToMouse.GetPoint(maxStretch);
         }
-        v3.z = 0f;
-        ownTrans.position = v3;
+        mouseWorldPoint.z = 0f;
+        ownTrans.position = mouseWorldPoint;
     }
 }

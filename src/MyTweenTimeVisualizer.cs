@@ -13,7 +13,7 @@ public class MyTweenTimeVisualizer : MonoBehaviour {
 
     private float iDelayTime;
     private bool ignoreTimeScale;
-    private bool mStart;
+    private bool isDrained;
 
 	// Use this for initialization
 	void Start () {
@@ -33,7 +33,7 @@ public class MyTweenTimeVisualizer : MonoBehaviour {
                 break;
             case VisualType.DelayTime:
                 // Once the fill has emptied, nothing changes until SetTargetTween runs again.
-                if (mStart)
+                if (isDrained)
                     return;
 
                 // Uses the same clock as the tweener, so the fill stays in step when the time
@@ -43,7 +43,7 @@ public class MyTweenTimeVisualizer : MonoBehaviour {
                 // per second.
                 timerSprite.fillAmount -= iDelayTime * deltaTime;
                 if (timerSprite.fillAmount <= 0f) {
-                    mStart = true;
+                    isDrained = true;
                 }
                 break;
             default:
@@ -63,7 +63,7 @@ public class MyTweenTimeVisualizer : MonoBehaviour {
                 // A delay of 0 gives infinity, which empties the fill on the first frame.
                 iDelayTime = 1f / targetTweener.delay;
                 ignoreTimeScale = targetTweener.ignoreTimeScale;
-                mStart = false;
+                isDrained = false;
                 break;
             default:
                 break;

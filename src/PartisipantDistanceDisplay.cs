@@ -57,17 +57,17 @@ public class PartisipantDistanceDisplay : MonoBehaviour {
         deathMark[lblIndex].SetActive(false);
 
         // When the last used slot is freed, the whole display is hidden.
-        bool bActive = true;
+        bool allSlotsFree = true;
         for (int i = 0; i < isUseFlag.Length; i++)
         {
             if (isUseFlag[i])
             {
-                bActive = false;
+                allSlotsFree = false;
                 break;
             }
         }
 
-        if (bActive)
+        if (allSlotsFree)
         {
             SetActivteDisplay(false);
         }

@@ -112,30 +112,30 @@ public class PlayerShopItem : MonoBehaviour {
     {
         // Prefers UICenterOnChild; otherwise it springs a clipped panel so this item is centered,
         // keeping the axes the scroll view cannot move.
-        UICenterOnChild coc = NGUITools.FindInParents<UICenterOnChild>(ownGo);
-        UIPanel p = NGUITools.FindInParents<UIPanel>(ownGo);
+        UICenterOnChild center = NGUITools.FindInParents<UICenterOnChild>(ownGo);
+        UIPanel panel = NGUITools.FindInParents<UIPanel>(ownGo);
 
-        if (coc != null)
+        if (center != null)
         {
-            if (coc.enabled) coc.CenterOn(ownTrans);
+            if (center.enabled) center.CenterOn(ownTrans);
         }
-        else if (p != null && p.clipping != UIDrawCall.Clipping.None)
+        else if (panel != null && panel.clipping != UIDrawCall.Clipping.None)
         {
-            UIScrollView p_sv = p.GetComponent<UIScrollView>();
+            UIScrollView scrollView = panel.GetComponent<UIScrollView>();
 
-            Vector3 v = -p.cachedTransform.InverseTransformPoint(ownTrans.position);
+            Vector3 offset = -panel.cachedTransform.InverseTransformPoint(ownTrans.position);
 
-            if (!p_sv.canMoveHorizontally)
+            if (!scrollView.canMoveHorizontally)
             {
-                v.x = p.cachedTransform.localPosition.x;
+                offset.x = panel.cachedTransform.localPosition.x;
             }
 
-            if (!p_sv.canMoveVertically)
+            if (!scrollView.canMoveVertically)
             {
-                v.y = p.cachedTransform.localPosition.y;
+                offset.y = panel.cachedTransform.localPosition.y;
             }
 
-            SpringPanel.Begin(p.cachedGameObject, v, 6f);
+            SpringPanel.Begin(panel.cachedGameObject, offset, 6f);
         }
     }
 }

@@ -172,7 +172,7 @@ public class PlayerShopManager : Singleton<PlayerShopManager> {
     /// </summary>
     public bool BuyItem(int index)
     {
-        bool b = false;
+        bool isPurchased = false;
 
         // Having exactly the price is enough.
         if (gDataManager.coin >= playerItems[index].price)
@@ -183,7 +183,7 @@ public class PlayerShopManager : Singleton<PlayerShopManager> {
 
             gDataManager.coin -= playerItems[index].price;
 
-            b = true;
+            isPurchased = true;
 
             Singleton<AndroidGoogleAnalytics>.Instance.SendEvent(MasterGameManager.GameName + "Crossy PlayerShop", "BuyItem", index.ToString());
 
@@ -192,10 +192,10 @@ public class PlayerShopManager : Singleton<PlayerShopManager> {
         else
         {
             cfManager.ActivateWindow(ConfirmWindowEvent, Localization.Get("Chargecoins"));
-            b = false;
+            isPurchased = false;
         }
 
-        return b;
+        return isPurchased;
     }
 
     void ConfirmWindowEvent(bool isOk)

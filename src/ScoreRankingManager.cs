@@ -177,11 +177,11 @@ public class ScoreRankingManager : Singleton<ScoreRankingManager>
         {
             for (int i = 0; i < lbData.Count; i++)
             {
-                GPLeaderBoard b = Singleton<GooglePlayManager>.Instance.GetLeaderBoard(lbData[i].leaderboardId);
+                GPLeaderBoard leaderboard = Singleton<GooglePlayManager>.Instance.GetLeaderBoard(lbData[i].leaderboardId);
 
-                if (b != null && b.Id.Equals(lbData[i].leaderboardId))
+                if (leaderboard != null && leaderboard.Id.Equals(lbData[i].leaderboardId))
                 {
-                    lbData[i].leaderboard = b;
+                    lbData[i].leaderboard = leaderboard;
                     if (lbData[i].rankLbl)
                     {
                         lbData[i].rankLbl.text = lbData[i].leaderboard.GetCurrentPlayerScore(GPBoardTimeSpan.ALL_TIME, GPCollectionType.GLOBAL).Rank.ToString();
