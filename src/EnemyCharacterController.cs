@@ -116,8 +116,7 @@ public class EnemyCharacterController : MonoBehaviour {
 			if ( nextTile ) {
 
 				/** 해당 타일이 유효한 타일일 경우 */
-				Vector3 rootPos = nextTile.GetTileRootGlobalPos();
-				moveXZTween.to = new Vector3( rootPos.x, rootPos.y, rootPos.z );
+				moveXZTween.to = nextTile.GetTileRootGlobalPos();
 			}
 			else {
 

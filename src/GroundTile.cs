@@ -262,8 +262,7 @@ public class GroundTile : MonoBehaviour
 		}
 		else {
 
-			Vector3 localPos = new Vector3( 0, tileSize.height, 0 );
-			spawnObjectTrans.localPosition = localPos;
+			spawnObjectTrans.localPosition = new Vector3( 0, tileSize.height, 0 );
 		}
 
 		// Index 0..3 maps to 0/90/180/270°. At 90° and 270° a tile sets isRotated, which swaps

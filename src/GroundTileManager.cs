@@ -517,8 +517,7 @@ public class GroundTileManager : Singleton<GroundTileManager>
 		randomIndex = 0;
 		for (int i=0; i<pIds.Length; i++) {
 			try {
-				int t = Convert.ToInt32 (pIds [i] [pIds [i].Length - 1]);
-				seed += t;
+				seed += Convert.ToInt32 (pIds [i] [pIds [i].Length - 1]);
 			} catch (Exception) {
 				seed += 1;
 			}
@@ -545,9 +544,7 @@ public class GroundTileManager : Singleton<GroundTileManager>
 		if (randomIndex >= randomSeedVal.Length) {
 			randomIndex = 0;
 		}
-		int val = rm.Next (min, max);
-
-		return val;
+		return rm.Next (min, max);
 	}
 	#endregion
 }

@@ -109,8 +109,7 @@ public class MenuController : Singleton< MenuController>
         {
                 // The scene name is the enum name, e.g. GameMode.SingleMode loads the scene
                 // "SingleMode".
-                AsyncOperation async = Application.LoadLevelAdditiveAsync(curMiniGame.ToString());
-                yield return async;
+                yield return Application.LoadLevelAdditiveAsync(curMiniGame.ToString());
 
                 // The fade-out starts only once the additive load has finished, so the load stays
                 // hidden behind the screen.

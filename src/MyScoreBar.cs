@@ -171,14 +171,13 @@ public class MyScoreBar : MonoBehaviour {
         if(starNum >= sNum || goalScoreStarTrans.Length < sNum) {
             return;
         }
-        Transform effect = this.starEffectPrefab;
         if (isSpawnEffect) {
             // Every newly reached star gets its effect, so a jump from 0 to 3 stars plays three.
             for (int i = starNum; i < sNum; i++) {
                 if (useGoalScoreTween && goalScoreStarTweeners != null) {
                     goalScoreStarTweeners[i].PlayForward();
                 }
-                Transform newEffect = effectPool.Spawn(effect);
+                Transform newEffect = effectPool.Spawn(starEffectPrefab);
                 newEffect.position = goalScoreStarTrans[i].position;
             }
         }

@@ -145,7 +145,7 @@ public class MyTimeBar : MonoBehaviour {
     }
 
     public void SetCurTime(int time) {
-        curtime = (float)time;
+        curtime = time;
     }
 
     public void AddCurTime(float time) {

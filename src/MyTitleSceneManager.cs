@@ -17,8 +17,7 @@ public class MyTitleSceneManager : MonoBehaviour
                 // Short delay before the main scene starts loading additively.
                 yield return new WaitForSeconds(0.199999999999f);
 
-                AsyncOperation async = Application.LoadLevelAdditiveAsync(mainSceneName);
-                yield return async;
+                yield return Application.LoadLevelAdditiveAsync(mainSceneName);
 
                 // The splash object is removed only after the main scene has loaded.
                 DestroyImmediate(gameObject);

@@ -30,7 +30,7 @@ namespace UnityEngine
             }
             finally { Engine.suspend--; }
             Engine.SyncTree(root);
-            return original is GameObject ? root : (Object)map[original];
+            return original is GameObject ? root : map[original];
         }
 
         static GameObject CloneGO(GameObject src, Dictionary<Object, Object> map)
