@@ -15,7 +15,7 @@ public class MyTitleSceneManager : MonoBehaviour
                 Singleton<ImmersiveMode>.Instance.EnableImmersiveMode();
                 
                 // Short delay before the main scene starts loading additively.
-                yield return new WaitForSeconds(0.199999999999f);
+                yield return new WaitForSeconds(0.2f);
 
                 yield return Application.LoadLevelAdditiveAsync(mainSceneName);
 
